@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SocialInputBox : MonoBehaviour {
+    public UIInput input;
+
+    void OnSubmit()
+    {
+        Debug.Log(UIInput.current.label.text);
+    }
+
+}
