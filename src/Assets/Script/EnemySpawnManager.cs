@@ -53,7 +53,7 @@ public class EnemySpawnManager : MonoBehaviour
 				{
 					CreateEnemy();
 					
-					targetTime = curTime;
+					curTime = 0.0f;
 				}
 			}
 		}

@@ -227,22 +227,22 @@ public class StatisticsManager : MonoBehaviour
 		if (ES2.Exists (MakeFileTag ("ei_count_by_type"))) {
 			eiCountListByType = ES2.LoadList<int> (MakeFileTag ("ei_count_by_type"));
 
-			if (eiCountListByType.Count != (int)EiObject.EI_INDEX.NONE) {
-				for (int i = eiCountListByType.Count; i < (int)EiObject.EI_INDEX.NONE; i++) {
+			if (eiCountListByType.Count != (int)EiObject.EI_INDEX.MAX_COUNT) {
+				for (int i = eiCountListByType.Count; i < (int)EiObject.EI_INDEX.MAX_COUNT; i++) {
 					eiCountListByType.Add (0);
 				}
 			}
 		} else if (ES2.Exists (MakeFileTag_Backup ("ei_count_by_type"))) {
 			eiCountListByType = ES2.LoadList<int> (MakeFileTag_Backup ("ei_count_by_type"));
 
-			if (eiCountListByType.Count != (int)EiObject.EI_INDEX.NONE) {
-				for (int i = eiCountListByType.Count; i < (int)EiObject.EI_INDEX.NONE; i++) {
+			if (eiCountListByType.Count != (int)EiObject.EI_INDEX.MAX_COUNT) {
+				for (int i = eiCountListByType.Count; i < (int)EiObject.EI_INDEX.MAX_COUNT; i++) {
 					eiCountListByType.Add (0);
 				}
 			}            
 		} else {
 			eiCountListByType = new List<int> ();
-			for (int i = 0; i < (int)EiObject.EI_INDEX.NONE; i++) {
+			for (int i = 0; i < (int)EiObject.EI_INDEX.MAX_COUNT; i++) {
 				eiCountListByType.Add (0);
 			}
 		}

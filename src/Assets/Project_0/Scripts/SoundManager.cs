@@ -45,6 +45,7 @@ public class SoundManager : MonoBehaviour
 		SE_HUKURO,
 		SE_KUSUDAMA,
 		SE_CAMERA,
+		SE_CRY_EYE_1,
 	}
 
 

@@ -67,8 +67,10 @@ public class ZukanDetailPanel : MonoBehaviour {
         {
             // Grid のリセットが動かないと、centerofchildの値が更新されない	
             InitDragPanel(collectType);
+            uiGrid.Reposition();
             bFirstSetting = true;
             bNextFrameUpdate = true;
+            currentIndexPage = 0;
             dragPanel.ResetPosition();
         }
 
@@ -105,6 +107,7 @@ public class ZukanDetailPanel : MonoBehaviour {
         {
             Destroy(child.gameObject);
         }
+        uiGrid.transform.DetachChildren();
 
         List<EiObject.EI_INDEX> typeList = DataManager.Instance.GetColletTypeEiList(collectType);
         int count = 0;
