@@ -80,6 +80,12 @@ namespace UnityEngine
 		}
 		public static void Tilt(float x) { Input.acceleration = new Vector3(x, Input.acceleration.y, Input.acceleration.z); }
 
+		// a message that Unity sends to every script, such as OnApplicationPause, OnApplicationFocus or OnApplicationQuit
+		public static void Broadcast(string message, object value = null)
+		{
+			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.awoken) Call(b, message, value);
+		}
+
 		public static void Run(float seconds, float deltaTime = 1f / 30f)
 		{
 			for (float t = 0; t < seconds; t += deltaTime) Step(deltaTime);

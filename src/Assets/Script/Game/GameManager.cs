@@ -7,7 +7,7 @@ public class GameManager : MonoBehaviour
 {
 	private static GameManager _instance;
 
-	public TimeManager timeManager;
+	TimeManager timeManager;
 	public bool bShowPopupAd = false;
 
 	UiPanelManager uiPanelManager;
@@ -40,22 +40,24 @@ public class GameManager : MonoBehaviour
 	bool bTimeAnswered = false;
 	bool bTimeSync = false;
 
-	void Start()
+	void Awake()
 	{
-		if (wwwtime == null)
-			wwwtime = FindObjectOfType(typeof(wwwTime)) as wwwTime;
-		if (wwwtime != null)
-			wwwtime.GetTime(OnWebTime);
-
-		StartCoroutine(CheckContinue());
+		DontDestroyOnLoad(this);
 	}
 
-	// EiSpawnManagerがStartで登録されるのを1フレーム待ってから、干している途中なら並べなおす
+	// タイトルで登録されたwwwTimeに時刻を問い合わせる
+	void Start()
+	{
+		if (wwwtime != null)
+			wwwtime.GetTime(OnWebTime);
+	}
+
+	// EiSpawnManagerの登録から1フレーム待ってから、干している途中なら並べなおす
 	IEnumerator CheckContinue()
 	{
 		yield return null;
 
-		if (eiSpawnManager == null || bDryStart)
+		if (bDryStart)
 			yield break;
 
 		List<EiObjectParam> eiList = ContinueManager.Instance.Load();
@@ -240,8 +242,6 @@ public class GameManager : MonoBehaviour
 
 	public SoundManager GetSoundManager()
 	{
-		if (soundManager == null)
-			soundManager = FindObjectOfType(typeof(SoundManager)) as SoundManager;
 		return soundManager;
 	}
 
@@ -288,6 +288,7 @@ public class GameManager : MonoBehaviour
 	public void SetEiSpawnManager(EiSpawnManager _manager)
 	{
 		eiSpawnManager = _manager;
+		StartCoroutine(CheckContinue());
 	}
 
 	public EiSpawnManager GetEiSpawnManager()

@@ -51,7 +51,6 @@ public class UISpawnManager : MonoBehaviour {
             if(ob.activeSelf == false)
             {
                 FlowText flowText = ob.GetComponent<FlowText>();
-                flowText.Text       = text;
                 flowText.TextColor  = color;
                     flowText.SpawnAt(this.gameObject,pos,parentPanel.transform,false);
                     return;

@@ -1,0 +1,107 @@
+// The example: Unity's part on the stand-in. Builds the first scene, runs frames in real time (30 a second) and applies
+// the user's input lines from standard input between frames, one a frame. The save folder is the first argument, else
+// ./save. At the end of input it runs a second more, sends OnApplicationQuit and exits.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		Application.persistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
+		Console.WriteLine("save folder: " + Application.persistentDataPath);
+		BlockingCollection<string> input = new BlockingCollection<string>();
+		Thread reader = new Thread(() =>
+		{
+			string line;
+			while ((line = Console.ReadLine()) != null) input.Add(line);
+			input.CompleteAdding();
+		});
+		reader.IsBackground = true;
+		reader.Start();
+
+		Scenes.Register();
+		Scenes.FirstScene();
+		Stopwatch clock = Stopwatch.StartNew();
+		double last = 0, resume = 0, end = double.MaxValue;
+		while (clock.Elapsed.TotalSeconds < end)
+		{
+			double now = clock.Elapsed.TotalSeconds;
+			Step((float)Math.Min(now - last, 1.0 / 3));	// Unity's longest frame step
+			last = now;
+			string line;
+			if (now >= resume && input.TryTake(out line)) resume = now + Apply(line.Trim());
+			else if (now >= resume && input.IsCompleted && end == double.MaxValue) end = now + 1;
+			Thread.Sleep(Math.Max(0, (int)((now + 1.0 / 30 - clock.Elapsed.TotalSeconds) * 1000)));
+		}
+		Host.Broadcast("OnApplicationQuit");
+	}
+
+	// an exception in a script is logged and the game goes on, as in Unity
+	static void Step(float deltaTime)
+	{
+		try { Host.Step(deltaTime); }
+		catch (Exception e) { Console.WriteLine("Exception: " + e); }
+	}
+
+	// one input line; answers the seconds to wait before the next
+	static float Apply(string line)
+	{
+		Console.WriteLine("> " + line);
+		string[] w = line.Split(new[] { ' ' }, 2);
+		float[] n = Array.ConvertAll(w.Length > 1 ? w[1].Split(' ') : new string[0], s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN);
+		switch (w[0])
+		{
+		case "click":
+			GameObject go = w.Length > 1 ? GameObject.Find(w[1]) : null;
+			if (go == null) Console.WriteLine("no active object named '" + (w.Length > 1 ? w[1] : "") + "'");
+			else if (!UICamera.Click(go)) Console.WriteLine(w[1] + " takes no click (its collider is off)");
+			return 0;
+		case "touch":
+			if (n.Length == 2 && !float.IsNaN(n[0] + n[1])) Host.Move(n[0], n[1]);	// a press, or a move while pressed
+			else Console.WriteLine("touch <x> <y>");
+			return 0;
+		case "release":
+			Host.Release();
+			return 0;
+		case "tilt":
+			if (n.Length == 1 && !float.IsNaN(n[0])) Host.Tilt(n[0]);
+			else Console.WriteLine("tilt <x>");
+			return 0;
+		case "wait":
+			if (n.Length == 1 && !float.IsNaN(n[0])) return n[0];
+			Console.WriteLine("wait <seconds>");
+			return 0;
+		case "print":
+			foreach (Object o in Object.FindObjectsOfType(typeof(Transform)))
+				if (((Transform)o).parent == null) Print((Transform)o, "");
+			return 0;
+		case "":
+			return 0;
+		}
+		Console.WriteLine("unknown input: " + line + " (click <name>, touch <x> <y>, release, tilt <x>, wait <seconds>, print)");
+		return 0;
+	}
+
+	// an active object and its active children, indented, with what its label, texture and popup list show
+	static void Print(Transform t, string indent)
+	{
+		StringBuilder s = new StringBuilder(indent + t.name);
+		UILabel label = t.GetComponent<UILabel>();
+		if (label != null) s.Append(" \"" + label.text + "\"");
+		UITexture texture = t.GetComponent<UITexture>();
+		if (texture != null && texture.mainTexture != null) s.Append(" <" + texture.mainTexture.name + ">");
+		UIPopupList list = t.GetComponent<UIPopupList>();
+		if (list != null) s.Append(" [" + string.Join(", ", list.items) + "] selection \"" + list.selection + "\"");
+		Console.WriteLine(s);
+		foreach (Transform child in t)
+			if (child.gameObject.activeSelf) Print(child, indent + "  ");
+	}
+}
