@@ -22,7 +22,7 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset();
 		Application.persistentDataPath = saveFolder;
-		WWW.redirectHost = null;
+		WWW.redirectHost = "127.0.0.1:9";	// no web clock on this machine unless a test starts one
 		Scenes.Register();
 	}
 

@@ -99,6 +99,12 @@ public static class TwitterAndroid
 		});
 	}
 
+	public static void logout()
+	{
+		Debug.Log("TwitterAndroid.logout");
+		loggedIn = false;
+	}
+
 	public static void postStatusUpdate(string status, byte[] image)
 	{
 		Debug.Log("TwitterAndroid.postStatusUpdate \"" + status + "\" with image of " + image.Length + " bytes");
@@ -146,6 +152,13 @@ public static class FacebookAndroid
 	public static bool isSessionValid()
 	{
 		return sessionValid;
+	}
+
+	public static void logout()
+	{
+		Debug.Log("FacebookAndroid.logout");
+		sessionValid = false;
+		permissions.Clear();
 	}
 
 	public static List<object> getSessionPermissions()

@@ -379,9 +379,8 @@ public class EiSpawnManager : MonoBehaviour
 		// first washing object ani start
 		washingLineObject[0].SetActive(true);
 
-		if(!stageInfo.bDoubleLine)
-			return;
-
+		if(stageInfo.bDoubleLine)
+		{
 		for(int i=1; i<stageInfo.eiCount+1; ++i)
 		{
 			Vector3 eiPosition	= startPoint2.transform.position*(1.0f-delta*i) + endPoint2.transform.position*delta*i;
@@ -419,6 +418,7 @@ public class EiSpawnManager : MonoBehaviour
 		}
 		// second washing object ani start
 		washingLineObject[1].SetActive(true);
+		}
 
 		DataManager.Instance.DecreaseTicket(rareEiCount);
 		ContinueManager.Instance.SaveAtGameStart();
@@ -485,6 +485,7 @@ public class EiSpawnManager : MonoBehaviour
 				if(eiInfoList[curIndex].index == EiObject.EI_INDEX.SOZAI_C_KAODASI)
 				{
 					eiInfoList[curIndex].index = EiObject.EI_INDEX.TOBIRANOKAGI_1;
+					eiInfoList[curIndex].bChanged = true;
 				}
 				Debug.Log(eiInfoList[curIndex].index);
 				GameObject eiPrefab = GameManager.Instance.GetEiPrefabsManager().GetEiPrefabs(eiInfoList[curIndex].index);

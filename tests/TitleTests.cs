@@ -1,0 +1,98 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class TitleTests : GameTest
+{
+	// the game launched: the first scene, its first frame; the web clock asked at a closed local port (no clock)
+	static void Launch(string clock = "127.0.0.1:9")
+	{
+		WWW.redirectHost = clock;
+		Scenes.FirstScene();
+		Host.Step();
+	}
+
+	[Fact]
+	public void LogoFadesIntoTheTitleWhichOpensTheMainScene()
+	{
+		Launch();
+		Assert.Equal("titleScene", Application.loadedLevelName);
+		Host.Run(1f);
+		Assert.Equal(1f, Find<UITexture>("LogoTexture").alpha);
+		Assert.Null(GameObject.Find("MinatoPanel"));
+		Host.Run(1.5f);
+		Assert.InRange(Find<UITexture>("LogoTexture").alpha, 0.1f, 0.9f);
+		Host.Run(1.5f);
+		Assert.Null(GameObject.Find("LogoTexture"));
+		Assert.NotNull(GameObject.Find("MinatoPanel"));
+		Assert.NotNull(GameObject.Find("MoreAppsButton"));
+		Assert.DoesNotContain(Host.log, l => l.Contains("loadPopupAd"));
+
+		Click("IngameSceneButton");
+		Host.Step();
+		Assert.Equal("mainScene_new", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("MinatoPanel"));
+		Assert.NotNull(GameObject.Find("MainPanel"));
+		Assert.NotNull(GameObject.Find("StartPanel"));
+		Assert.Null(GameObject.Find("InGamePanel"));
+	}
+
+	[Fact]
+	public void SkipButtonEndsTheLogoAtOnce()
+	{
+		Launch();
+		Host.Run(0.5f);
+		Click("TitleSkipButton");
+		Host.Run(0.1f);
+		Assert.Null(GameObject.Find("LogoTexture"));
+		Assert.NotNull(GameObject.Find("MinatoPanel"));
+	}
+
+	// a web clock that answers once with the time in its Date header: the day's first title loads the popup ad
+	[Fact]
+	public void DailyTitleLoadsThePopupAd()
+	{
+		TcpListener clock = new TcpListener(IPAddress.Loopback, 0);
+		clock.Start();
+		Task.Run(() =>
+		{
+			using (TcpClient c = clock.AcceptTcpClient())
+			{
+				NetworkStream s = c.GetStream();
+				s.Read(new byte[4096], 0, 4096);
+				byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+				s.Write(answer, 0, answer.Length);
+			}
+		});
+		Launch("127.0.0.1:" + ((IPEndPoint)clock.LocalEndpoint).Port);
+		for (int i = 0; i < 200 && !Host.log.Contains("time sync : True"); i++)
+		{
+			Thread.Sleep(10); // the answer takes real time; frames pass without game time
+			Host.Step(0f);
+		}
+		Host.Run(4f);
+		clock.Stop();
+		Assert.NotNull(GameObject.Find("MinatoPanel"));
+		Assert.Contains(Host.log, l => l.Contains("GameFeatUnityPlugin.loadPopupAd"));
+	}
+
+	[Fact]
+	public void LinksOpenTheAndroidPageWhenThereIsOneElseTheWebPage()
+	{
+		GameObject root = Build.Root("Links");
+		LinkButton web = Build.Button(root, "WebLink", typeof(LinkButton)).GetComponent<LinkButton>();
+		web.webPage = "http://example.com/web";
+		LinkButton android = Build.Button(root, "AndroidLink", typeof(LinkButton)).GetComponent<LinkButton>();
+		android.webPage = "http://example.com/other";
+		android.androidWebPage = "market://details?id=example";
+		Build.Activate(root);
+		Click("WebLink");
+		Click("AndroidLink");
+		Assert.Equal(new[] { "OpenURL http://example.com/web", "OpenURL market://details?id=example" }, Host.log.FindAll(l => l.StartsWith("OpenURL")));
+	}
+}

@@ -1,0 +1,179 @@
+using System;
+using UnityEngine;
+using Xunit;
+using EI = EiObject.EI_INDEX;
+
+// The collection book: Panel/CollectPanel built as its scripts look it up; ei collected as EiObject reports them.
+public class ZukanTests : GameTest
+{
+	public ZukanTests()
+	{
+		Host.RegisterResource("Panel/CollectPanel", CollectPanelPrefab());
+		StartMainScene();
+	}
+
+	static GameObject CollectPanelPrefab()
+	{
+		GameObject root = Build.Root("CollectPanel", typeof(CollectPanel));
+		CollectPanel panel = root.GetComponent<CollectPanel>();
+		foreach (DataManager.COLLECT_TYPE type in Enum.GetValues(typeof(DataManager.COLLECT_TYPE)))
+		{
+			ZukanMenuButton menu = Build.Button(root, "Menu " + type, typeof(ZukanMenuButton)).GetComponent<ZukanMenuButton>();
+			Build.Label(menu.gameObject, "count");
+			menu.newIcon = Build.Child(menu.gameObject, "MenuNew");
+			menu.parentPanel = panel;
+			menu._index = type;
+		}
+		panel.dragPanel = Build.Child<UIDraggablePanel>(root, "DragPanel");
+		panel.pageGrid = Build.Child<UIGrid>(panel.dragPanel.gameObject, "Grid");
+		ZukanPageObject page = Build.Root("ZukanPage", typeof(ZukanPageObject)).GetComponent<ZukanPageObject>();
+		page.childItemList = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			CollectItemUI item = Build.Button(page.gameObject, "Ei " + i, typeof(CollectItemUI)).GetComponent<CollectItemUI>();
+			item.uiTexture = Build.Child<UITexture>(item.gameObject, "EiTexture");
+			item.secretMark = Build.Child(item.gameObject, "Secret");
+			item.newIcon = Build.Child(item.gameObject, "ItemNew");
+			page.childItemList[i] = item.gameObject;
+		}
+		panel.pagePrefab = Build.Prefab(page.gameObject);
+		ZukanDetailPanel detail = panel.detailPanel = Build.Child<ZukanDetailPanel>(root, "ZukanDetailPanel");
+		detail.dragPanel = Build.Child<UIDraggablePanel>(detail.gameObject, "DragPanel");
+		detail.uiGrid = Build.Child<UIGrid>(detail.dragPanel.gameObject, "Grid", typeof(UICenterOnChild));
+		detail.uiGrid.cellWidth = 640f;
+		EiDetailItem d = Build.Root("EiDetailItem", typeof(EiDetailItem)).GetComponent<EiDetailItem>();
+		d.uiTexture = Build.Child<UITexture>(d.gameObject, "EiTexture");
+		d.expLabel = Build.Label(d.gameObject, "Exp");
+		d.coinLabel = Build.Label(d.gameObject, "Coin");
+		d.countLabel = Build.Label(d.gameObject, "Count");
+		d.nameLabel = Build.Label(d.gameObject, "Name");
+		d.descLabel = Build.Label(d.gameObject, "Desc");
+		detail.detailPrefab = Build.Prefab(d.gameObject);
+		Build.Button(root, "CollectCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
+		return Build.Prefab(root);
+	}
+
+	// what EiObject.CollectEi reports when the finger pulls a changed ei into the box
+	static void Collect(params EI[] list)
+	{
+		foreach (EI index in list)
+		{
+			StatisticsManager.Instance.AddEiCount(index);
+			DataManager.Instance.NotifyCollectEi(GameManager.Instance.GetEiPrefabsManager().GetEiPrefabs(index).GetComponent<EiObject>());
+		}
+	}
+
+	// the collection button opens Panel/CollectPanel through UiPanelManager (no script of the first commit does the click)
+	static void OpenZukan()
+	{
+		GameManager.Instance.GetUiPanelManager().PopupPanel(UiPanelManager.UI_PANEL.COLLECTION);
+		Host.Step();
+	}
+
+	static Transform Part(string path)
+	{
+		return GameObject.Find("CollectPanel(Clone)").transform.Find(path);
+	}
+
+	static void ClickEi(int page, int slot)
+	{
+		Assert.True(UICamera.Click(Part("DragPanel/Grid/page " + page + "/Ei " + slot).gameObject));
+		Host.Step();
+	}
+
+	static bool Shown(string path)
+	{
+		Transform t = Part(path);
+		return t != null && t.gameObject.activeInHierarchy;
+	}
+
+	static EiDetailItem DetailShown()
+	{
+		Assert.True(Shown("ZukanDetailPanel"));
+		return Part("ZukanDetailPanel").GetComponent<ZukanDetailPanel>().uiGrid.GetComponent<UICenterOnChild>().centeredObject.GetComponent<EiDetailItem>();
+	}
+
+	[Fact]
+	public void CollectedEiShowInTheBookWithNewMarksUntilTheirDetailPageIsRead()
+	{
+		GameObject buttonNew = GameObject.Find("CollectButton").transform.Find("NewIcon").gameObject;
+		Assert.False(buttonNew.activeSelf);
+		Collect(EI.MINONECO, EI.TERENECO, EI.TERENECO);
+		Assert.True(buttonNew.activeSelf);
+
+		OpenZukan();
+		Assert.Equal("2/5", Part("Menu MINONEKO_TOMODACHI/count").GetComponent<UILabel>().text);
+		Assert.True(Shown("Menu MINONEKO_TOMODACHI/MenuNew"));
+		Assert.Equal("0/4", Part("Menu OTOMODACHI/count").GetComponent<UILabel>().text);
+		Assert.False(Shown("Menu OTOMODACHI/MenuNew"));
+		Assert.False(Shown("ZukanDetailPanel"));
+
+		Click("Menu MINONEKO_TOMODACHI");
+		Host.Step();
+		Assert.Equal("MINONECO", Part("DragPanel/Grid/page 0/Ei 0/EiTexture").GetComponent<UITexture>().mainTexture.name);
+		Assert.False(Shown("DragPanel/Grid/page 0/Ei 0/Secret"));
+		Assert.True(Shown("DragPanel/Grid/page 0/Ei 1/ItemNew"));
+		Assert.True(Shown("DragPanel/Grid/page 0/Ei 2/Secret"));
+		Assert.False(Shown("DragPanel/Grid/page 0/Ei 2/EiTexture"));
+		Assert.True(Shown("DragPanel/Grid/page 1/Ei 0/Secret"));
+		Assert.False(Shown("DragPanel/Grid/page 1/Ei 1"));
+
+		ClickEi(0, 1);
+		EiDetailItem shown = DetailShown();
+		Assert.Equal(new[] { "TERENECO", "6", "12", "2" }, new[] { shown.nameLabel.text, shown.expLabel.text, shown.coinLabel.text, shown.countLabel.text });
+		Assert.Equal("TERENECO", shown.uiTexture.mainTexture.name);
+		Assert.True(buttonNew.activeSelf);
+		Click("Menu MINONEKO_TOMODACHI");
+		Host.Step();
+		Assert.False(Shown("DragPanel/Grid/page 0/Ei 1/ItemNew"));
+		Assert.True(Shown("DragPanel/Grid/page 0/Ei 0/ItemNew"));
+
+		ClickEi(0, 0);
+		Assert.Equal("MINONECO", DetailShown().nameLabel.text);
+		Assert.False(buttonNew.activeSelf);
+
+		Click("CollectCloseButton");
+		Host.Step();
+		OpenZukan();
+		Assert.False(Shown("Menu MINONEKO_TOMODACHI/MenuNew"));
+	}
+
+	[Fact]
+	public void DetailPagesHoldOnlyTheCollectedEiOfTheChosenType()
+	{
+		Collect(EI.TERENECO, EI.NECOSITYAKU, EI.NYANT);
+		OpenZukan();
+		Click("Menu MINONEKO_TOMODACHI");
+		Host.Step();
+		ClickEi(0, 0);
+		Assert.False(Shown("ZukanDetailPanel"));
+
+		ClickEi(0, 2);
+		Assert.Equal("NECOSITYAKU", DetailShown().nameLabel.text);
+		Assert.Equal(2, Part("ZukanDetailPanel/DragPanel/Grid").childCount);
+
+		Click("Menu OTOMODACHI");
+		Host.Step();
+		ClickEi(0, 0);
+		Assert.Equal("NYANT", DetailShown().nameLabel.text);
+		Assert.Equal(1, Part("ZukanDetailPanel/DragPanel/Grid").childCount);
+	}
+
+	[Fact]
+	public void CollectionIsKeptAcrossARestartWithoutTheNewMarks()
+	{
+		Collect(EI.NN);
+		Restart();
+		Host.RegisterResource("Panel/CollectPanel", CollectPanelPrefab());
+		StartMainScene();
+		Assert.False(GameObject.Find("CollectButton").transform.Find("NewIcon").gameObject.activeSelf);
+		OpenZukan();
+		Assert.Equal("1/3", Part("Menu SAIMIN_NAKAMA/count").GetComponent<UILabel>().text);
+		Assert.False(Shown("Menu SAIMIN_NAKAMA/MenuNew"));
+		Click("Menu SAIMIN_NAKAMA");
+		Host.Step();
+		Assert.False(Shown("DragPanel/Grid/page 0/Ei 0/ItemNew"));
+		ClickEi(0, 0);
+		Assert.Equal("NN", DetailShown().nameLabel.text);
+	}
+}
