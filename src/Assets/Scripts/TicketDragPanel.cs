@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TicketDragPanel : MonoBehaviour {
 
-    GameObject[] itemList;
+    public GameObject[] itemList;
 
 	// Use this for initialization
 	void Start () {

@@ -1,0 +1,128 @@
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Job 13: yami tickets: the daily bonus, the stage select's ticket list, the counts, the shop button, the count chooser.
+public class TicketTests : GameTest
+{
+	static UIPopupList TicketList()
+	{
+		return Find<UIPopupList>("TicketPopupBox");
+	}
+
+	[Fact]
+	public void DailyBonusTicketIsOfferedByTheStageSelectAndSpentOnARareEi()
+	{
+		StartMainScene();	// the first game has no bonus
+		Assert.Null(GameObject.Find("YamiTicketAnimationPanel(Clone)"));
+		Restart();
+		TcpListener clock = TimeServer.Start(0);
+		WWW.redirectHost = clock.LocalEndpoint.ToString();
+		Application.LoadLevel("titleScene");
+		for (int i = 0; i < 80 && !GameManager.Instance.IsVerifycationTimeSync(); i++)	// the title waits for the web clock
+		{
+			Thread.Sleep(30);
+			Host.Step();
+		}
+		clock.Stop();
+		Click("TitleSkipButton");
+		Host.Run(1f);
+		Click("IngameSceneButton");
+		Host.Run(0.5f);
+		Assert.Equal("Daily bonus", Find<UILabel>("TitleLabel").text);
+		Assert.Equal("1 yami ticket", Find<UILabel>("CountLabel").text);
+		Click("YamiAnimationCloseButton");
+		Host.Step();
+		Assert.Null(GameObject.Find("YamiTicketAnimationPanel(Clone)"));
+
+		Click("ShopButton");
+		Host.Run(0.3f);
+		Assert.Equal(new[] { "1 count" }, TicketList().items);
+		Assert.Equal("1 count", Find<UILabel>("TicketCountLabel").text);
+		Click("YamiStartButton");
+		Host.Run(0.3f);
+		Assert.Contains(Object.FindObjectsOfType(typeof(EiObject)), e => ((EiObject)e).bRareEi);
+		Assert.Equal(0, DataManager.Instance.GetTicketCount());
+		Assert.Equal("ui_shop", Find<UISprite>("Icon").spriteName);
+		Click("ShopButton");
+		Assert.NotNull(GameObject.Find("ShopPanel"));
+		Assert.Null(Object.FindObjectOfType<SelectBoatPanel>());
+	}
+
+	[Fact]
+	public void TicketListOffersNoneSomeOrAtMostTwelveAndStartAsksToBuyWithoutTickets()
+	{
+		StartMainScene();
+		Click("ShopButton");
+		Host.Run(0.3f);
+		Assert.Equal(new[] { "0 count" }, TicketList().items);
+		Click("YamiStartButton");
+		Host.Step();
+		Assert.Equal("No yami tickets. Go to the shop?", Find<UILabel>("MessageLabel").text);
+		Assert.NotNull(GameObject.Find("YesButton"));
+		Assert.False(GameManager.Instance.IsDryStart());
+
+		DataManager.Instance.AddTicket(3);
+		Host.Run(0.1f);
+		Assert.Equal(new[] { "1 count", "2 count", "3 count" }, TicketList().items);
+		Assert.Equal("1 count", TicketList().selection);
+		DataManager.Instance.AddTicket(12);
+		Host.Run(0.1f);
+		Assert.Equal(12, TicketList().items.Count);
+		Assert.Equal("15 count", Find<UILabel>("TicketCountLabel").text);
+	}
+
+	[Fact]
+	public void TicketCountLabelsAndSpriteFollowTheTickets()
+	{
+		StartMainScene();
+		GameObject box = Build.Root("TicketBox");
+		Build.Child<YamiTicketCountLabel>(box, "YamiTicketCountLabel", typeof(UILabel));
+		Build.Child<YamiCountSprite>(box, "YamiCountSprite", typeof(UISprite));
+		YamiMessageBox message = Build.Child<YamiMessageBox>(box, "YamiMessageBox");
+		message._countLabel = Build.Label(box, "MessageCountLabel");
+		message.ticketCountFormat = "{0} tickets";
+		Build.Activate(box);
+		Host.Run(0.2f);
+		Assert.Equal("0 count", Find<UILabel>("YamiTicketCountLabel").text);
+		Assert.Equal("ui_yami_ticket_count_black", Find<UISprite>("YamiCountSprite").spriteName);
+
+		DataManager.Instance.AddTicket(2);
+		Host.Run(0.2f);
+		Assert.Equal("2 count", Find<UILabel>("YamiTicketCountLabel").text);
+		Assert.Equal("2 tickets", Find<UILabel>("MessageCountLabel").text);
+		box.SetActive(false);	// the box shown again
+		box.SetActive(true);
+		Assert.Equal("ui_yami_ticket_count_green", Find<UISprite>("YamiCountSprite").spriteName);
+	}
+
+	[Fact]
+	public void TicketCountChooserShowsAnItemPerTicketAndTakesTheClickedCount()
+	{
+		StartMainScene();
+		DataManager.Instance.AddTicket(2);
+		GameObject root = Build.Root("TicketSelect");
+		SelectTicketCountButton button = Build.Button(root, "SelectTicketCountButton", typeof(SelectTicketCountButton)).GetComponent<SelectTicketCountButton>();
+		button.dragPanel = Build.Child(root, "TicketDragPanel", typeof(TicketDragPanel));
+		button.dragPanel.SetActive(false);
+		GameObject[] items = new GameObject[3];
+		for (int i = 0; i < items.Length; i++)
+		{
+			items[i] = Build.Button(button.dragPanel, "TicketCount_" + (i + 1), typeof(TicketCountItem));
+			items[i].GetComponent<TicketCountItem>().count = i + 1;
+			items[i].GetComponent<TicketCountItem>().ticketButton = button;
+		}
+		button.dragPanel.GetComponent<TicketDragPanel>().itemList = items;
+		Build.Activate(root);
+		Host.Step();
+
+		Click("SelectTicketCountButton");
+		Assert.NotNull(GameObject.Find("TicketCount_2"));
+		Assert.Null(GameObject.Find("TicketCount_3"));
+		Click("TicketCount_2");
+		Assert.Equal(2, button.GetCount());
+		Click("SelectTicketCountButton");
+		Assert.Null(GameObject.Find("TicketDragPanel"));
+	}
+}
