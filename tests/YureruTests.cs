@@ -1,0 +1,67 @@
+using UnityEngine;
+using Xunit;
+
+public class YureruTests : GameTest
+{
+	static YureruObject Swaying()
+	{
+		GameObject go = Build.Root("Windmill", typeof(YureruObject));
+		Build.Activate(go);
+		Host.Step();
+		return go.GetComponent<YureruObject>();
+	}
+
+	static float Angle(YureruObject swaying)
+	{
+		float z = swaying.transform.eulerAngles.z;
+		return z > 180f ? z - 360f : z;
+	}
+
+	[Fact]
+	public void TiltedPhoneSwaysTheObjectToTheTiltThenBack()
+	{
+		YureruObject swaying = Swaying();
+		Host.Tilt(0.5f);
+		Host.Run(0.2f);
+		Assert.True(swaying.isYureru());
+		Host.Run(1.5f);
+		Assert.InRange(Angle(swaying), 27f, 33f);
+		Assert.False(swaying.isYureru());
+		Host.Tilt(-0.5f);
+		Host.Run(2f);
+		Assert.InRange(Angle(swaying), -33f, -27f);
+		Host.Tilt(0f);
+		Host.Run(2f);
+		Assert.InRange(Angle(swaying), -3f, 3f);
+	}
+
+	[Fact]
+	public void SwingSpeedsUpButATiltWithinThreeDegreesIsIgnored()
+	{
+		YureruObject swaying = Swaying();
+		Host.Tilt(0.04f);
+		Host.Run(1f);
+		Assert.Equal(0f, Angle(swaying));
+		Assert.False(swaying.isYureru());
+		Host.Tilt(1f);
+		Host.Run(0.1f);
+		float first = Angle(swaying);
+		Host.Run(0.1f);
+		Assert.True(Angle(swaying) - first > first * 1.2f);
+	}
+
+	[Fact]
+	public void HelpersLogTheMoonsScreenPointAndAMissingLabel()
+	{
+		Build.Activate(Build.Root("Main Camera", typeof(Camera)), Build.At(Build.Root("Moon", typeof(testmoon)), 100, 50));
+		GameObject notify = Build.Root("ItemIndex", typeof(ItemIndexNotify));
+		notify.GetComponent<ItemIndexNotify>()._label = Build.Label(notify, "Label");
+		Build.Activate(notify);
+		Host.Step();
+		Assert.Contains(new Vector3(420, 618, 0).ToString(), Host.log);
+		Assert.DoesNotContain("uilabel is null", Host.log);
+		Build.Activate(Build.Root("ItemIndex", typeof(ItemIndexNotify)));
+		Host.Step();
+		Assert.Contains("uilabel is null", Host.log);
+	}
+}
