@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,17 +30,6 @@ public class AdTests : GameTest
 	static string FluctIcon()
 	{
 		return Host.log.FindLast(l => l.StartsWith(Fluct) && l.Contains("Icon"));
-	}
-
-	// an ei pulled down from where it hangs
-	static void Pull(float x, float y)
-	{
-		Host.Press(x, y);
-		Host.Step();
-		Host.Move(x, y - 130);
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
 	}
 
 	static int Count(string line)
@@ -99,21 +88,16 @@ public class AdTests : GameTest
 		DataManager.Instance.AddTicket(1);
 		if (levelUp) DataManager.Instance.AddUserExp(49);
 		Host.Run(0.2f);
-		Click("ShopButton");
-		Host.Run(0.5f);
-		Click("YamiStartButton");
-		DataManager.Instance.SetStartDryTime(DateTime.UtcNow.AddSeconds(-20));
-		Host.Run(1.5f);
-		Pull(220, 828);
+		StartRoundByClicks();
+		Dry();
+		Pull(Places[0]);
 		if (levelUp)
 		{
 			Host.Run(2f);
 			Click("LevelUpCloseButton");
 			Assert.Equal(1, Count(GameFeat + "loadPopupAd(currentActivity, Main Camera)"));
 		}
-		Pull(420, 828);
-		Pull(220, 528);
-		Pull(420, 528);
+		foreach (Vector2 p in Places.Skip(1)) Pull(p);
 		Host.Run(5f);
 		Assert.True(GameObject.Find("ResultPanel(Clone)"));
 		Assert.Equal(levelUp ? null : Fluct + "showIcon(currentActivity)", FluctIcon());

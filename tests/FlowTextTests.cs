@@ -31,9 +31,7 @@ public class FlowTextTests : GameTest
 	{
 		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(1);
-		Click("ShopButton");
-		Host.Run(0.5f);
-		Click("YamiStartButton");
+		StartRoundByClicks();
 		Host.Step();
 	}
 

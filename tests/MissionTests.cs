@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -97,22 +96,11 @@ public class MissionTests : GameTest
 	internal static void PlayRound(int pulls)
 	{
 		DataManager.Instance.AddTicket(1);
-		Click("ShopButton");
-		Host.Run(0.5f);
-		Click("YamiStartButton");
+		StartRoundByClicks();
 		Host.Run(1f);
-		DataManager.Instance.SetStartDryTime(DateTime.UtcNow.AddSeconds(-20));
-		Host.Run(2f);
-		float[] x = { 220, 420, 220, 420 }, y = { 828, 828, 528, 528 };
-		for (int i = 0; i < pulls; i++)
-		{
-			Host.Press(x[i], y[i]);
-			Host.Step();
-			Host.Move(x[i], y[i] - 130);
-			Host.Run(0.5f);
-			Host.Release();
-			Host.Run(1.5f);
-		}
+		Dry();
+		Host.Run(0.5f);	// 2 s in all since the drying time
+		for (int i = 0; i < pulls; i++) Pull(Places[i]);
 		Host.Run(2f);
 	}
 

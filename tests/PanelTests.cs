@@ -119,9 +119,7 @@ public class PanelTests : GameTest
 		StartMainScene();
 		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(1);
-		Click("ShopButton");
-		Host.Run(0.5f);
-		Click("YamiStartButton");
+		StartRoundByClicks();
 		Host.Run(0.5f);
 		List<AudioClip> effects = GameManager.Instance.GetSoundManager().effectSource.played;
 		Click("ShopButton");

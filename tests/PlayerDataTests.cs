@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,14 +15,9 @@ public class PlayerDataTests : GameTest
 		Host.Step();
 		Click("YamiStartButton");
 		Host.Run(0.5f);
-		DataManager.Instance.SetStartDryTime(DateTime.UtcNow.AddSeconds(-20));
-		Host.Run(2f);	// dried and changed; the one at 220,828 pulled down into the box
-		Host.Press(220, 828);
-		Host.Step();
-		Host.Move(220, 698);
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
+		Dry();
+		Host.Run(0.5f);	// dried and changed; the one at 220,828 pulled down into the box
+		Pull(Places[0]);
 		int coin = DataManager.Instance.GetUserCoin(), exp = DataManager.Instance.GetUserExp();
 		string expLabel = Find<UILabel>("ExpLabel").text;
 		Assert.True(coin > 0 && exp > 0, "nothing collected");

@@ -7,9 +7,6 @@ using Xunit;
 // A drying round as the user plays it: the stage select opened by ShopButton, YamiStartButton, the ei pulled down.
 public abstract class RoundTest : GameTest
 {
-	// where the ei of stage 0 hang on the screen
-	protected static readonly Vector2[] Places = { new Vector2(220, 828), new Vector2(420, 828), new Vector2(220, 528), new Vector2(420, 528) };
-
 	// the main scene, the first-game help closed, two yami tickets, this weather for stage 0; the round started
 	protected static void StartRound(WeatherManager.WEATHER weather = WeatherManager.WEATHER.WEATHER_FINE, Action<EiSpawnManager> stage = null)
 	{
@@ -20,27 +17,8 @@ public abstract class RoundTest : GameTest
 		p[(int)weather] = 100;
 		GameManager.Instance.GetWeatherManager().weatherTableByStage[0] = new WeatherProbablity { fine = p[0], cloud = p[1], rain = p[2], thunder = p[3] };
 		if (stage != null) stage(GameManager.Instance.GetEiSpawnManager());
-		Click("ShopButton");
+		StartRoundByClicks();
 		Host.Run(0.5f);
-		Click("YamiStartButton");
-		Host.Run(0.5f);
-	}
-
-	// the clock moved past the drying time
-	protected static void Dry()
-	{
-		DataManager.Instance.SetStartDryTime(DateTime.UtcNow.AddSeconds(-20));
-		Host.Run(1.5f);
-	}
-
-	protected static void Pull(Vector2 p)
-	{
-		Host.Press(p.x, p.y);
-		Host.Step();
-		Host.Move(p.x, p.y - 130);
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
 	}
 
 	// the ei on the lines, top left first

@@ -1,12 +1,9 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class SoundTests : GameTest
 {
-	static readonly Vector2[] hung = { new Vector2(220, 828), new Vector2(420, 828), new Vector2(220, 528), new Vector2(420, 528) };
-
 	static string[] Played(AudioSource source)
 	{
 		return source.played.Select(c => c.name).ToArray();
@@ -17,20 +14,8 @@ public class SoundTests : GameTest
 		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(1);
 		Host.Run(0.2f);
-		Click("ShopButton");
+		StartRoundByClicks();
 		Host.Run(0.5f);
-		Click("YamiStartButton");
-		Host.Run(0.5f);
-	}
-
-	static void Pull(Vector2 p)
-	{
-		Host.Press(p.x, p.y);
-		Host.Step();
-		Host.Move(p.x, p.y - 130);
-		Host.Run(0.5f);
-		Host.Release();
-		Host.Run(1.5f);
 	}
 
 	[Fact]
@@ -43,11 +28,10 @@ public class SoundTests : GameTest
 		StartRound();
 		Assert.False(sound.bgmSource.isPlaying);
 		Assert.True(sound.environmentSource.isPlaying);
-		Pull(hung[0]);
+		Pull(Places[0]);
 		Assert.Equal(new[] { "SE_CRY_EYE_1" }, Played(sound.effectSource));
-		DataManager.Instance.SetStartDryTime(DateTime.UtcNow.AddSeconds(-20));
-		Host.Run(1.5f);
-		foreach (Vector2 p in hung) Pull(p);
+		Dry();
+		foreach (Vector2 p in Places) Pull(p);
 		Host.Run(3f);
 		Assert.NotNull(GameObject.Find("ResultPanel(Clone)"));
 		Assert.Contains("SE_PULLDOWN", Played(sound.effectSource));
@@ -81,7 +65,7 @@ public class SoundTests : GameTest
 		foreach (GameObject prefab in GameManager.Instance.GetEiPrefabsManager().eiPrefabs)
 			if (prefab != null) prefab.GetComponent<EiObject>().cryingType = SoundManager.SE_SOUND_TYPE.SE_NONE;
 		StartRound();
-		Pull(hung[0]);
+		Pull(Places[0]);
 		Assert.Empty(GameManager.Instance.GetSoundManager().effectSource.played);
 	}
 }

@@ -45,32 +45,18 @@ public class StatisticsTests : GameTest
 		Assert.Equal(continueDays, ES2.Load<int>("statistics.ei?tag=continue_play_day"));
 	}
 
-	// the game started from the title, the web clock at that host, then IngameSceneButton to the main scene
-	YamiTicketAnimationPanel StartFromTheTitle(string clockHost)
-	{
-		Restart();
-		WWW.redirectHost = clockHost;
-		Application.LoadLevel("titleScene");
-		WebTimeTests.WaitForWebTime();
-		Click("TitleSkipButton");
-		Host.Run(0.2f);
-		Click("IngameSceneButton");
-		Host.Run(0.5f);
-		return GameObject.FindObjectOfType<YamiTicketAnimationPanel>();
-	}
-
 	[Fact]
 	public void TheDailyTicketComesOnceADayAndOnlyWithTheWebTimeVerified()
 	{
 		StartMainScene();	// the first game, which has no bonus
-		Assert.Null(StartFromTheTitle(WebTimeTests.ClosedHost()));
+		Assert.Null(StartFromTheTitle(ClosedHost()));
 		Assert.Equal(0, DataManager.Instance.GetTicketCount());
 
-		YamiTicketAnimationPanel panel = StartFromTheTitle(WebTimeTests.TimeServerHost);
+		YamiTicketAnimationPanel panel = StartFromTheTitle(TimeServerHost);
 		Assert.Equal("Daily bonus", panel.titleLabel.text);
 		Assert.Equal(1, DataManager.Instance.GetTicketCount());
 
-		Assert.Null(StartFromTheTitle(WebTimeTests.TimeServerHost));
+		Assert.Null(StartFromTheTitle(TimeServerHost));
 		Assert.Equal(1, DataManager.Instance.GetTicketCount());
 	}
 }

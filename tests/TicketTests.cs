@@ -1,5 +1,3 @@
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -16,20 +14,7 @@ public class TicketTests : GameTest
 	{
 		StartMainScene();	// the first game has no bonus
 		Assert.Null(GameObject.Find("YamiTicketAnimationPanel(Clone)"));
-		Restart();
-		TcpListener clock = TimeServer.Start(0);
-		WWW.redirectHost = clock.LocalEndpoint.ToString();
-		Application.LoadLevel("titleScene");
-		for (int i = 0; i < 80 && !GameManager.Instance.IsVerifycationTimeSync(); i++)	// the title waits for the web clock
-		{
-			Thread.Sleep(30);
-			Host.Step();
-		}
-		clock.Stop();
-		Click("TitleSkipButton");
-		Host.Run(1f);
-		Click("IngameSceneButton");
-		Host.Run(0.5f);
+		StartFromTheTitle(TimeServerHost);
 		Assert.Equal("Daily bonus", Find<UILabel>("TitleLabel").text);
 		Assert.Equal("1 yami ticket", Find<UILabel>("CountLabel").text);
 		Click("YamiAnimationCloseButton");

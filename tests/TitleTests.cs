@@ -1,9 +1,3 @@
-using System;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -53,30 +47,13 @@ public class TitleTests : GameTest
 		Assert.NotNull(GameObject.Find("MinatoPanel"));
 	}
 
-	// a web clock that answers once with the time in its Date header: the day's first title loads the popup ad
+	// a web clock that answers with the time in its Date header: the day's first title loads the popup ad
 	[Fact]
 	public void DailyTitleLoadsThePopupAd()
 	{
-		TcpListener clock = new TcpListener(IPAddress.Loopback, 0);
-		clock.Start();
-		Task.Run(() =>
-		{
-			using (TcpClient c = clock.AcceptTcpClient())
-			{
-				NetworkStream s = c.GetStream();
-				s.Read(new byte[4096], 0, 4096);
-				byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-				s.Write(answer, 0, answer.Length);
-			}
-		});
-		Launch("127.0.0.1:" + ((IPEndPoint)clock.LocalEndpoint).Port);
-		for (int i = 0; i < 200 && !Host.log.Contains("time sync : True"); i++)
-		{
-			Thread.Sleep(10); // the answer takes real time; frames pass without game time
-			Host.Step(0f);
-		}
+		Launch(TimeServerHost);
+		WaitForWebTime();
 		Host.Run(4f);
-		clock.Stop();
 		Assert.NotNull(GameObject.Find("MinatoPanel"));
 		Assert.Contains(Host.log, l => l.Contains("GameFeatUnityPlugin.loadPopupAd"));
 	}

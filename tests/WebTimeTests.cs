@@ -1,35 +1,11 @@
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // Job 19: GameManager asks the title scene's wwwTime for the web time; only a good answer verifies the device clock.
 public class WebTimeTests : GameTest
 {
-	static readonly TcpListener timeServer = TimeServer.Start(0);
-
-	internal static string TimeServerHost { get { return "127.0.0.1:" + ((IPEndPoint)timeServer.LocalEndpoint).Port; } }
-
-	// a port that nobody listens at
-	internal static string ClosedHost()
-	{
-		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-		closed.Start();
-		closed.Stop();
-		return "127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port;
-	}
-
-	// frames of 1 ms run until the web time is answered (long before wwwTime's 3 s timeout)
-	internal static void WaitForWebTime()
-	{
-		for (int i = 0; i < 1000 && !Host.log.Exists(l => l.StartsWith("time sync")); i++)
-		{
-			Thread.Sleep(5);
-			Host.Step(0.001f);
-		}
-	}
-
 	[Fact]
 	public void TheWebClocksAnswerVerifiesTheTimeFromTheFirstScene()
 	{
