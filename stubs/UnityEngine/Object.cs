@@ -106,8 +106,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			Host.ActivationChanged(this, was);
 		}
-		public bool active { get { return activeSelf; } set { SetActive(value); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type type)
 		{
@@ -146,12 +144,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> found = new List<T>();
-			foreach (Component c in components) if (c is T) found.Add((T)c);
-			return found.ToArray();
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -165,28 +157,15 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver)
-		{
-			foreach (GameObject go in transform.Subtree()) go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Host.Objects()) if (go.name == name && go.Live) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Host.Objects()) if (go.tag == tag && go.Live) return go;
-			return null;
-		}
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 	}
 
 	public class Component : Object
@@ -198,7 +177,6 @@ namespace UnityEngine
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-		public bool CompareTag(string t) { return _gameObject.tag == t; }
 
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
@@ -206,16 +184,10 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component { return _gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return _gameObject.GetComponentsInChildren<T>(false); }
-		public T[] GetComponents<T>() where T : Component { return _gameObject.GetComponents<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver) { _gameObject.BroadcastMessage(methodName, value, options); }
 
 		public Animation animation { get { return _gameObject.animation; } }
 		public Collider collider { get { return _gameObject.collider; } }
-		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
-		public Renderer renderer { get { return _gameObject.renderer; } }
-		public Camera camera { get { return _gameObject.camera; } }
-		public AudioSource audio { get { return _gameObject.audio; } }
 	}
 
 	public class Behaviour : Component
@@ -242,31 +214,11 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine co = new Coroutine(routine, this);
+			Coroutine co = new Coroutine(routine);
 			coroutines.Add(co);
 			co.MoveNext();
 			return co;
 		}
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = Host.FindMethod(GetType(), methodName, 0);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine co in coroutines) if (co.MethodName == methodName) co.done = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in coroutines) co.done = true;
-		}
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Host.Call(this, methodName, null);
-		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -275,24 +227,17 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly MonoBehaviour owner;
 		internal bool done;
 		float waitUntil;
 		object waitFor;
 
-		internal Coroutine(IEnumerator routine, MonoBehaviour owner)
+		internal Coroutine(IEnumerator routine)
 		{
 			stack.Push(routine);
-			this.owner = owner;
-		}
-		internal string MethodName
-		{
-			get { string n = stack.Count > 0 ? stack.ToArray()[stack.Count - 1].GetType().Name : ""; return n.Length > 1 && n[0] == '<' ? n.Substring(1, n.IndexOf('>') - 1) : n; }
 		}
 
 		internal bool Ready()

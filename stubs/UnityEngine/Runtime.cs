@@ -12,8 +12,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float fixedDeltaTime { get { return deltaTime; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -31,7 +29,6 @@ namespace UnityEngine
 		internal static readonly List<Touch> touchList = new List<Touch>();
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Vector3 acceleration { get; internal set; }
 	}
 
@@ -41,23 +38,18 @@ namespace UnityEngine
 		public static int height = 1136;
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer }
-
 	public static class Application
 	{
 		public static string persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
 		public static string dataPath = Path.Combine(Directory.GetCurrentDirectory(), "Data");
-		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string loadedLevelName { get { return Host.loadedLevel; } }
 		public static void LoadLevel(string name) { Host.LoadLevel(name); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
 	public static class Resources
 	{
 		public static Object Load(string path) { return Host.Resource(path); }
-		public static Object Load(string path, Type type) { Object o = Host.Resource(path); return type.IsInstanceOfType(o) ? o : null; }
 		public static void UnloadUnusedAssets() { }
 	}
 
@@ -77,14 +69,12 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
-		public float orthographicSize = 568f;
 		public static Camera main
 		{
 			get
 			{
-				GameObject go = GameObject.FindGameObjectWithTag("MainCamera");
-				return go != null ? go.GetComponent<Camera>() : (Camera)FindObjectOfType(typeof(Camera));
+				foreach (Object o in FindObjectsOfType(typeof(Camera))) if (((Camera)o).tag == "MainCamera") return (Camera)o;
+				return null;
 			}
 		}
 		// orthographic, one unit a pixel, the screen's centre on the camera
@@ -157,23 +147,8 @@ namespace UnityEngine
 		public bool useSpring;
 	}
 
-	public class Material : Object
+	public class LineRenderer : Component
 	{
-		public Color color = Color.white;
-		public Texture mainTexture;
-	}
-
-	public class Renderer : Component
-	{
-		public bool enabled = true;
-		public Material material = new Material();
-	}
-
-	public class LineRenderer : Renderer
-	{
-		public Vector3[] positions = new Vector3[0];
-		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 	}
 
 	public class Texture : Object
@@ -197,9 +172,7 @@ namespace UnityEngine
 		}
 		int Index(int x, int y) { return Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1); }
 		public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
-		public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
 		public void Apply() { }
 
 		// rows from the top, RGBA bytes, as image files hold them
@@ -252,21 +225,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public readonly List<AudioClip> played = new List<AudioClip>();
 		public void Play() { isPlaying = clip != null; played.Add(clip); }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { played.Add(clip); }
-	}
-
-	public enum WrapMode { Default, Once, Loop }
-
-	public class AnimationClip : Object
-	{
-		public float length = 1f;
-		public WrapMode wrapMode = WrapMode.Once;
 	}
 
 	public class AnimationState
@@ -275,24 +238,16 @@ namespace UnityEngine
 		public float time;
 		public float speed = 1f;
 		public float length = 1f;
-		public WrapMode wrapMode = WrapMode.Once;
 		public bool enabled;
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 
-	// Unity 4's legacy Animation: states advance with the frames; a Once state stops at either end
+	// Unity 4's legacy Animation: states advance with the frames and stop at either end
 	public class Animation : Behaviour
 	{
 		internal static readonly List<Animation> all = new List<Animation>();
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		public AnimationClip clip;
 		public Animation() { all.Add(this); }
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			states[newName] = new AnimationState { name = newName, length = clip.length, wrapMode = clip.wrapMode };
-			if (this.clip == null) this.clip = clip;
-		}
 		public AnimationState this[string name]
 		{
 			get
@@ -302,13 +257,9 @@ namespace UnityEngine
 				return s;
 			}
 		}
-		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s; return states.TryGetValue(name, out s) && s.enabled; }
 		public bool Play(string name) { foreach (AnimationState s in states.Values) s.enabled = false; this[name].enabled = true; return true; }
-		public bool Play() { foreach (string n in states.Keys) return Play(n); return false; }
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { this[name].enabled = false; this[name].time = 0; }
 
 		internal void Advance(float dt)
 		{
@@ -317,8 +268,7 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
-				if (s.wrapMode == WrapMode.Loop) s.time = Mathf.Repeat(s.time, s.length);
-				else if (s.time > s.length || s.time < 0) { s.enabled = false; s.time = Mathf.Clamp(s.time, 0, s.length); }
+				if (s.time > s.length || s.time < 0) { s.enabled = false; s.time = Mathf.Clamp(s.time, 0, s.length); }
 			}
 		}
 	}
@@ -328,7 +278,6 @@ namespace UnityEngine
 		// what OnGUI drew this frame
 		public static readonly List<Texture> drawn = new List<Texture>();
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { drawn.Add(image); }
-		public static void DrawTexture(Rect position, Texture image) { drawn.Add(image); }
 	}
 
 	// A real HTTP GET. The setting redirectHost (the environment variable WWW_REDIRECT_HOST, e.g. 127.0.0.1:8080) sends
@@ -377,18 +326,15 @@ namespace UnityEngine
 	}
 
 	// The device's stand-in: each call to Java is logged, and answers nothing.
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("AndroidJavaObject new " + className + Args(args)); }
 		protected static string Args(object[] args) { return "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a == null ? "null" : a.ToString())) + ")"; }
 		public void Call(string method, params object[] args) { Debug.Log("AndroidJavaObject " + className + "." + method + Args(args)); }
-		public T Call<T>(string method, params object[] args) { Call(method, args); return Answer<T>(method); }
 		public void CallStatic(string method, params object[] args) { Debug.Log("AndroidJavaClass " + className + "." + method + Args(args)); }
-		public T CallStatic<T>(string method, params object[] args) { CallStatic(method, args); return Answer<T>(method); }
 		public T GetStatic<T>(string field) { Debug.Log("AndroidJavaClass " + className + "." + field); return Answer<T>(field); }
 		static T Answer<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default(T); }
-		public void Dispose() { }
 		public override string ToString() { return className; }
 	}
 
