@@ -51,7 +51,6 @@ namespace UnityEngine
 			loadedLevel = "";
 			Time.time = 0f;
 			Time.deltaTime = 0f;
-			Time.frameCount = 0;
 			Input.touchList.Clear();
 			Input.acceleration = Vector3.zero;
 			Screen.width = 640;
@@ -96,7 +95,6 @@ namespace UnityEngine
 			inFrame = true;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.frameCount++;
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && Runs(b)) { b.started = true; Call(b, "Start", null); }
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b)) Call(b, "FixedUpdate", null);
