@@ -64,6 +64,21 @@ public static class Program
 			if (go == null) Console.WriteLine("no active object named '" + (w.Length > 1 ? w[1] : "") + "'");
 			else if (!UICamera.Click(go)) Console.WriteLine(w[1] + " takes no click (its collider is off)");
 			return 0;
+		case "swipe":
+			int cut = w.Length > 1 ? w[1].LastIndexOf(' ') : -1;
+			if (cut < 0 || float.IsNaN(n[n.Length - 1])) Console.WriteLine("swipe <name> <dx>");
+			else if (!UICamera.Swipe(GameObject.Find(w[1].Substring(0, cut)), new Vector2(n[n.Length - 1], 0))) Console.WriteLine("no active draggable panel holds '" + w[1].Substring(0, cut) + "'");
+			return 0;
+		case "type":
+			string[] typed = w.Length > 1 ? w[1].Split(new[] { ' ' }, 2) : new string[0];
+			UIInput input = typed.Length > 0 && GameObject.Find(typed[0]) != null ? GameObject.Find(typed[0]).GetComponent<UIInput>() : null;
+			if (input == null) Console.WriteLine("no active input named '" + (typed.Length > 0 ? typed[0] : "") + "'");
+			else
+			{
+				input.text = typed.Length > 1 ? typed[1] : "";
+				input.Submit();	// the Enter key
+			}
+			return 0;
 		case "touch":
 			if (n.Length == 2 && !float.IsNaN(n[0] + n[1])) Host.Move(n[0], n[1]);	// a press, or a move while pressed
 			else Console.WriteLine("touch <x> <y>");
@@ -86,16 +101,18 @@ public static class Program
 		case "":
 			return 0;
 		}
-		Console.WriteLine("unknown input: " + line + " (click <name>, touch <x> <y>, release, tilt <x>, wait <seconds>, print)");
+		Console.WriteLine("unknown input: " + line + " (click <name>, touch <x> <y>, release, swipe <name> <dx>, type <name> <text>, tilt <x>, wait <seconds>, print)");
 		return 0;
 	}
 
-	// an active object and its active children, indented, with what its label, texture and popup list show
+	// an active object and its active children, indented, with what its label, sprite, texture and popup list show
 	static void Print(Transform t, string indent)
 	{
 		StringBuilder s = new StringBuilder(indent + t.name);
 		UILabel label = t.GetComponent<UILabel>();
 		if (label != null) s.Append(" \"" + label.text + "\"");
+		UISprite sprite = t.GetComponent<UISprite>();
+		if (sprite != null) s.Append(" (" + sprite.spriteName + ")");
 		UITexture texture = t.GetComponent<UITexture>();
 		if (texture != null && texture.mainTexture != null) s.Append(" <" + texture.mainTexture.name + ">");
 		UIPopupList list = t.GetComponent<UIPopupList>();

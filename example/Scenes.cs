@@ -17,6 +17,13 @@ public static class Scenes
 		Host.RegisterResource("Panel/YamiTicketAnimationPanel", YamiTicketAnimationPanelPrefab());
 		Host.RegisterResource("Panel/YamiTicketPanel", YamiTicketPanelPrefab());
 		Host.RegisterResource("Panel/ResultPanel", ResultPanelPrefab());
+		Host.RegisterResource("Panel/StartDryPanel", StartDryPanelPrefab());
+		Host.RegisterResource("Panel/MissionPanel", MissionPanelPrefab());
+		Host.RegisterResource("Panel/KadaiPanel", KadaiPanelPrefab());
+		Host.RegisterResource("Panel/CollectPanel", CollectPanelPrefab());
+		Host.RegisterResource("Panel/CameraDescPanel", CameraDescPanelPrefab());
+		Host.RegisterResource("Panel/ScreenShotPanel_default", ScreenShotPanelPrefab());
+		Host.RegisterResource("Panel/WaitPanel", WaitPanelPrefab());
 		foreach (string ei in EiNames()) Host.RegisterResource("Minoneco/Character/" + ei, Build.Asset<Texture>(ei));
 		foreach (string item in ItemNames()) Host.RegisterResource("Minoneco/Item/" + item, Build.Asset<Texture>(item));
 	}
@@ -27,7 +34,7 @@ public static class Scenes
 		Build.Activate(Build.Root("StartScene", typeof(StartScene)));
 	}
 
-	// logo, then the harbour panel whose IngameSceneButton loads "mainScene_new"
+	// logo, then the harbour panel whose IngameSceneButton loads "mainScene_new"; its links open the web page and the store
 	public static void TitleScene()
 	{
 		GameObject time = Build.Root("wwwTime", typeof(wwwTime));
@@ -41,6 +48,10 @@ public static class Scenes
 		TouchLabel touch = Build.Child<TouchLabel>(minato, "TouchLabel", typeof(UITexture));
 		GameObject moreApps = Build.Button(minato, "MoreAppsButton", typeof(MoreAppsButton));
 		moreApps.SetActive(false);
+		Build.Button(minato, "HomePageButton", typeof(LinkButton)).GetComponent<LinkButton>().webPage = "http://example.com/ei";
+		LinkButton review = Build.Button(minato, "ReviewButton", typeof(LinkButton)).GetComponent<LinkButton>();
+		review.webPage = "http://example.com/ei";
+		review.androidWebPage = "market://details?id=example.ei";
 		IngameSceneButton ingame = Build.Button(minato, "IngameSceneButton", typeof(IngameSceneButton)).GetComponent<IngameSceneButton>();
 		LogoManager logoManager = Build.Root("LogoManager", typeof(LogoManager)).GetComponent<LogoManager>();
 
@@ -57,7 +68,8 @@ public static class Scenes
 		Build.Activate(time, ui, logoManager.gameObject);
 	}
 
-	// GameManager's managers and panels, and what a drying round runs on
+	// GameManager's managers and panels, and what a drying round runs on; the debug lines (GameManager.DebugText) float
+	// up on screen when the setting EI_DEBUG (an environment variable) is 1
 	public static void MainScene()
 	{
 		GameObject time = Build.Root("TimeManager", typeof(TimeManager));
@@ -115,7 +127,7 @@ public static class Scenes
 		spawn.endPoint2 = Build.At(Build.Child(sp, "EndPoint2"), 300, 0);
 		spawn.eiBoxEntrancePoint = Build.At(Build.Child(sp, "EiBoxEntrancePoint"), 0, -350);
 		spawn.eiBoxPoint = Build.At(Build.Child(sp, "EiBoxPoint"), 0, -480);
-		spawn.washingLineObject = new[] { Build.Child(sp, "WashingLine1"), Build.Child(sp, "WashingLine2") };
+		spawn.washingLineObject = new[] { Build.Child(sp, "WashingLine1", typeof(LineRendererHelper)), Build.Child(sp, "WashingLine2", typeof(LineRendererHelper)) };
 		spawn.washingLineObject[0].SetActive(false);
 		spawn.washingLineObject[1].SetActive(false);
 		spawn.PegPrefab = Build.Prefab(Build.Root("Peg", typeof(PegObject), typeof(Rigidbody)));
@@ -150,14 +162,38 @@ public static class Scenes
 		CollectButton collect = Build.Button(main, "CollectButton", typeof(CollectButton)).GetComponent<CollectButton>();
 		collect.newIcon = Build.Child(collect.gameObject, "NewIcon", typeof(UISprite));
 		collect.newIcon.SetActive(false);
+		Opens(collect.gameObject, UiPanelManager.UI_PANEL.COLLECTION);
+		MissionButton mission = Opens(Build.Button(main, "MissionButton", typeof(MissionButton)), UiPanelManager.UI_PANEL.MISSION).GetComponent<MissionButton>();
+		mission.newIcon = Build.Child(mission.gameObject, "NewIcon", typeof(UISprite));
+		mission.newIcon.SetActive(false);
+		Opens(Build.Button(main, "CameraButton"), UiPanelManager.UI_PANEL.CAMERA_DESC);
+		OsusumeButton osusume = Build.Button(main, "OsusumeButton", typeof(OsusumeButton)).GetComponent<OsusumeButton>();
+		osusume.buttonSprite = Build.Child<UISprite>(osusume.gameObject, "Sprite");
+		osusume.spriteName = new[] { "osusume", "osusume_new", "osusume_free" };
+		osusume.buttonSprite.spriteName = "osusume";
+		NewArrowMark arrow = Build.Child<NewArrowMark>(osusume.gameObject, "NewArrowMark");
+		arrow.arrowSprite = Build.Child<UISprite>(arrow.gameObject, "Arrow");
+		arrow.newSprite = Build.Child<UISprite>(arrow.gameObject, "New");
+
+		// the shop while a round runs: the dry items
 		GameObject shopPanel = Build.Child(ui, "ShopPanel");
+		ItemPanel(shopPanel, "DryItem", typeof(SelectDryItemPanel), CookItem.COOKITEM.TOMODACHINI_DENWA, CookItem.COOKITEM.SAIMINKAKE);
+		UIButtonActivate shopClose = Build.Button(shopPanel, "ShopCloseButton", typeof(UIButtonActivate)).GetComponent<UIButtonActivate>();
+		shopClose.target = shopPanel;
+		shopClose.state = false;
 		shopPanel.SetActive(false);
 		ShopButton shop = Build.Button(main, "ShopButton", typeof(ShopButton)).GetComponent<ShopButton>();
 		shop.iconSprite = Build.Child<UISprite>(shop.gameObject, "Icon");
 		shop.ticketSpriteName = "ui_yami_ticket";
 		shop.shopSpriteName = "ui_shop";
 		shop.shopPanel = shopPanel;
-		Build.Child(ui, "StartPanel", typeof(StartPanel));
+		// before a round: the tickets and the cook items of the stage
+		GameObject startPanel = Build.Child(ui, "StartPanel", typeof(StartPanel));
+		Build.Child<YamiTicketCountLabel>(startPanel, "YamiTicketCountLabel", typeof(UILabel));
+		Build.Child<YamiCountSprite>(startPanel, "YamiCountSprite", typeof(UISprite));
+		GameObject cook = ItemPanel(startPanel, "Cook", typeof(SelectCookPanel), CookItem.COOKITEM.HORUMON_A, CookItem.COOKITEM.MIZU_NOMASERU,
+			CookItem.COOKITEM.NADENADESURU, CookItem.COOKITEM.HIPPATAKU, CookItem.COOKITEM.KOUGATSEISASERU, CookItem.COOKITEM.TOMODACHINI_DENWA, CookItem.COOKITEM.SAIMINKAKE);
+		Build.Child<ItemIndexNotify>(cook, "ItemIndexNotify")._label = Build.Label(cook, "ItemIndexLabel");
 		Build.Child(ui, "InGamePanel", typeof(InGamePanel));
 
 		UiPanelManager panels = Build.Root("UiPanelManager", typeof(UiPanelManager)).GetComponent<UiPanelManager>();
@@ -165,14 +201,19 @@ public static class Scenes
 		panels.staticPanelList = new[] { shopPanel };
 		UISpawnManager uiSpawn = Build.Root("UISpawnManager", typeof(UISpawnManager)).GetComponent<UISpawnManager>();
 		uiSpawn.parentPanel = ui;
+		uiSpawn.bDebug = Environment.GetEnvironmentVariable("EI_DEBUG") == "1";
 		GameObject flowText = Build.Root("FlowText", typeof(FlowText));
 		Build.Label(flowText, "Label");
 		uiSpawn.flowTextLabel = Build.Prefab(flowText);
 
+		// the room: a windmill that sways with the phone's tilt, the moon
+		GameObject windmill = Build.At(Build.Root("Windmill", typeof(YureruObject)), -200, 450);
+		GameObject moon = Build.At(Build.Root("Moon", typeof(testmoon)), 100, 50);
+
 		Build.Activate(time, Build.Root("DataManager", typeof(DataManager)), Build.Root("StatisticsManager", typeof(StatisticsManager)),
 			Build.Root("MissionManager", typeof(MissionManager)), sound.gameObject, weather.gameObject, camera.gameObject,
 			finger.gameObject, prefabs.gameObject, textures.gameObject, spawn.gameObject, enemies.gameObject, exp.gameObject,
-			panels.gameObject, uiSpawn.gameObject, ui);
+			panels.gameObject, uiSpawn.gameObject, ui, windmill, moon);
 	}
 
 	// an ei prefab: EiObject with its joint and body, the body's bones (BoneAnimation) touched through its collider
@@ -202,7 +243,7 @@ public static class Scenes
 	// the stage select (ShopButton opens it while no round runs): boats Boat_0..Boat_4, tickets, YamiStartButton
 	public static GameObject YamiTicketPanelPrefab()
 	{
-		GameObject root = Build.Root("YamiTicketPanel", typeof(SelectBoatPanel));
+		GameObject root = Build.Root("YamiTicketPanel", typeof(SelectBoatPanel), typeof(StageSelectBugHelper));
 		SelectBoatPanel select = root.GetComponent<SelectBoatPanel>();
 		UIDraggablePanel drag = Build.Child<UIDraggablePanel>(root, "DragPanel");
 		UIGrid grid = Build.Child<UIGrid>(drag.gameObject, "Grid", typeof(UICenterOnChild));
@@ -237,20 +278,26 @@ public static class Scenes
 		Build.Button(ura.yamiTextBox_1, "YamiNextButton", typeof(YamiNextButton)).GetComponent<YamiNextButton>().uraHelper = ura;
 		ura.yamiTextBox_1.SetActive(false);
 		ura.yamiTextBox_2.SetActive(false);
-
-		foreach (PageMoveButtonForDragPanel.DIRECTION d in new[] { PageMoveButtonForDragPanel.DIRECTION.LEFT, PageMoveButtonForDragPanel.DIRECTION.RIGHT })
-		{
-			GameObject b = Build.Button(root, d == PageMoveButtonForDragPanel.DIRECTION.LEFT ? "PageLeftButton" : "PageRightButton", typeof(PageMoveButtonForDragPanel));
-			Build.Child(b, "Arrow", typeof(UISprite));
-			PageMoveButtonForDragPanel page = b.GetComponent<PageMoveButtonForDragPanel>();
-			page._panel = drag;
-			page._grid = grid;
-			page._direction = d;
-		}
+		Build.Button(root, "UraButton", typeof(PanelOpenButton)).GetComponent<PanelOpenButton>().uraHelper = ura;
+		PageButtons(root, "Page", drag, grid);
 
 		GameObject tickets = Build.Child(root, "TicketPopupBox", typeof(UIPopupList), typeof(TicketPopupBox));
 		tickets.GetComponent<UIPopupList>().textLabel = Build.Label(tickets, "Label");
 		tickets.GetComponent<TicketPopupBox>().ticketCountLabel = Build.Label(root, "TicketCountLabel");
+		YamiMessageBox message = Build.Child<YamiMessageBox>(root, "YamiMessageBox");
+		message._countLabel = Build.Label(message.gameObject, "MessageCountLabel");
+		message.ticketCountFormat = "{0} tickets";
+		SelectTicketCountButton count = Build.Button(root, "SelectTicketCountButton", typeof(SelectTicketCountButton)).GetComponent<SelectTicketCountButton>();
+		count.dragPanel = Build.Child(root, "TicketDragPanel", typeof(TicketDragPanel));
+		GameObject[] counts = new GameObject[12];
+		for (int i = 0; i < counts.Length; i++)
+		{
+			counts[i] = Build.Button(count.dragPanel, "TicketCount_" + (i + 1), typeof(TicketCountItem));
+			counts[i].GetComponent<TicketCountItem>().count = i + 1;
+			counts[i].GetComponent<TicketCountItem>().ticketButton = count;
+		}
+		count.dragPanel.GetComponent<TicketDragPanel>().itemList = counts;
+		count.dragPanel.SetActive(false);
 		GameObject start = Build.Button(root, "YamiStartButton", typeof(YamiStartButton));
 		Build.Label(start, "Label");
 		YamiStartButton yami = start.GetComponent<YamiStartButton>();
@@ -384,6 +431,240 @@ public static class Scenes
 		result.backButton = Build.Button(root, "BackButton", typeof(CloseDestroyButton));
 		result.backButton.GetComponent<CloseDestroyButton>().parentPanel = root;
 		result.backButton.SetActive(false);
+		return Build.Prefab(root);
+	}
+
+	// page buttons <prefix>LeftButton and <prefix>RightButton that move the draggable panel a cell
+	static void PageButtons(GameObject root, string prefix, UIDraggablePanel drag, UIGrid grid)
+	{
+		foreach (PageMoveButtonForDragPanel.DIRECTION d in new[] { PageMoveButtonForDragPanel.DIRECTION.LEFT, PageMoveButtonForDragPanel.DIRECTION.RIGHT })
+		{
+			GameObject b = Build.Button(root, prefix + (d == PageMoveButtonForDragPanel.DIRECTION.LEFT ? "LeftButton" : "RightButton"), typeof(PageMoveButtonForDragPanel));
+			Build.Child(b, "Arrow", typeof(UISprite));
+			PageMoveButtonForDragPanel page = b.GetComponent<PageMoveButtonForDragPanel>();
+			page._panel = drag;
+			page._grid = grid;
+			page._direction = d;
+		}
+	}
+
+	// a button that opens a Resources panel (PanelOpenButton)
+	static GameObject Opens(GameObject button, UiPanelManager.UI_PANEL panel)
+	{
+		button.AddComponent<PanelOpenButton>().panelType = panel;
+		return button;
+	}
+
+	// a cook item panel <prefix>Panel (SelectCookPanel, or SelectDryItemPanel): items Cook_0.. on a centring grid (every
+	// stage's grid), the description box, the buy (and use) button, the count label and the page buttons; the last item,
+	// SAIMINKAKE, is secret
+	static GameObject ItemPanel(GameObject parent, string prefix, Type selectPanel, params CookItem.COOKITEM[] items)
+	{
+		GameObject root = Build.Child(parent, prefix + "Panel", typeof(CookPanel), selectPanel);
+		UIDraggablePanel drag = Build.Child<UIDraggablePanel>(root, "DragPanel");
+		UIGrid grid = Build.Child<UIGrid>(drag.gameObject, "Grid", typeof(UICenterOnChild));
+		for (int i = 0; i < items.Length; i++)
+		{
+			CookItem item = Build.Child<CookItem>(grid.gameObject, "Cook_" + i);
+			Build.At(item.gameObject, grid.cellWidth * i, 0);
+			item.cookIndex = items[i];
+			item.name = items[i].ToString();
+			item.desc = "about " + items[i];
+			item.coinCost = items[i] == CookItem.COOKITEM.SAIMINKAKE ? 999999 : 100 * (int)items[i];
+			item.itemCount = 8 - (int)items[i];
+		}
+		root.GetComponent<CookPanel>().stageUiGrid = Array.ConvertAll(Enum.GetNames(typeof(BoatItem.BOAT_ITEM)), n => grid);
+		SelectPanelBase select = root.GetComponent<SelectPanelBase>();
+		select._grid = grid;
+		select.descBox = Build.Child<ItemDescChanger>(root, "DescBox");
+		foreach (string label in new[] { "name", "desc", "coinLabel", "countLabel" }) Build.Label(select.descBox.gameObject, label);
+		select.descBox.secretText = "???";
+		select.indigateBall = Build.Child<IndigateBall>(root, "IndigateBall");
+		select.indigateBall.ballPrefab = Ball();
+		select._executeButton = Build.Button(root, prefix + "BuyButton").GetComponent<UIButton>();
+		Build.Label(select._executeButton.gameObject, "Label");
+		if (select is SelectCookPanel)
+		{
+			GameObject use = ((SelectCookPanel)select).buttonObject = Build.Button(root, prefix + "UseButton");
+			Build.Child(use, "Background", typeof(UISprite));
+			Build.Label(use, "Label", "Use");
+		}
+		ItemCountLabel count = Build.Child<ItemCountLabel>(root, "ItemCountLabel", typeof(UILabel));
+		count.cookpanel = root.GetComponent<CookPanel>();
+		count._center = grid.GetComponent<UICenterOnChild>();
+		count._background = Build.Child<UISprite>(root, "CountBackground");
+		count.countFormat = "x{0}";
+		PageButtons(root, prefix, drag, grid);
+		return root;
+	}
+
+	// the round's start: the stage's items in use, with their counts
+	public static GameObject StartDryPanelPrefab()
+	{
+		GameObject root = Build.Root("StartDryPanel", typeof(StartDryPanel));
+		StartDryPanel dry = root.GetComponent<StartDryPanel>();
+		dry.itemEquipList = new GameObject[7];
+		for (int i = 0; i < dry.itemEquipList.Length; i++)
+		{
+			StartDryPanelItem item = Build.Child<StartDryPanelItem>(root, "Equip_" + i);
+			item.uiTexture = Build.Child<UITexture>(item.gameObject, "ItemTexture");
+			item.countLabel = Build.Label(item.gameObject, "CountLabel");
+			dry.itemEquipList[i] = item.gameObject;
+		}
+		Build.Button(root, "StartDryCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
+		return Build.Prefab(root);
+	}
+
+	// the missions (MissionButton opens it): all / cleared / not cleared tabs, the list, OrenoMinatoButton to the kadai panel
+	public static GameObject MissionPanelPrefab()
+	{
+		GameObject root = Build.Root("MissionPanel", typeof(MissionPanel));
+		MissionPanel panel = root.GetComponent<MissionPanel>();
+		panel.dragPanel = Build.Child<UIDraggablePanel>(root, "DragPanel");
+		panel.uiGrid = Build.Child<UIGrid>(panel.dragPanel.gameObject, "MissionGrid");
+		panel.uiGrid.arrangement = UIGrid.Arrangement.Vertical;
+		MissionItem item = Build.Root("MissionItem", typeof(MissionItem)).GetComponent<MissionItem>();
+		item.textLabel = Build.Label(item.gameObject, "Label");
+		item.completeMark = Build.Child<UISprite>(item.gameObject, "CompleteMark");
+		item.newIcon = Build.Child(item.gameObject, "NewIcon", typeof(UISprite));
+		item.newIcon.SetActive(false);
+		item.completeMark.gameObject.SetActive(false);
+		panel.missionPrefabs = Build.Prefab(item.gameObject);
+		panel.missionList = new MissionData[42];
+		for (int i = 0; i < 42; i++) panel.missionList[i] = new MissionData { missionText = "Mission " + i };
+		MissionCheckboxButton all = Tab(root, "AllButton", MissionPanel.FILTER_TYPE.ALL);
+		MissionCheckboxButton complete = Tab(root, "CompleteButton", MissionPanel.FILTER_TYPE.COMPLETE);
+		MissionCheckboxButton none = Tab(root, "NoneCompleteButton", MissionPanel.FILTER_TYPE.NONE_COMPLETE);
+		panel.completeButton = none.targetButton = complete.GetComponent<UICheckbox>();
+		panel.noneCompleteButton = complete.targetButton = all.targetButton = none.GetComponent<UICheckbox>();
+		OrenoMinatoButton oreno = Opens(Build.Button(root, "OrenoMinatoButton", typeof(OrenoMinatoButton)), UiPanelManager.UI_PANEL.ORENOMINATO).GetComponent<OrenoMinatoButton>();
+		oreno.newIcon = panel.orenoNewIcon = Build.Child(oreno.gameObject, "NewIcon", typeof(UISprite));
+		Build.Button(root, "MissionCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
+		return Build.Prefab(root);
+	}
+
+	static MissionCheckboxButton Tab(GameObject root, string name, MissionPanel.FILTER_TYPE type)
+	{
+		MissionCheckboxButton tab = Build.Button(root, name, typeof(UICheckbox), typeof(MissionCheckboxButton)).GetComponent<MissionCheckboxButton>();
+		tab.parentPanel = root.GetComponent<MissionPanel>();
+		tab.type = type;
+		return tab;
+	}
+
+	// the oreno minato panel: grades at 1, 3 and 5 mission points; a click on it toggles the point bar
+	public static GameObject KadaiPanelPrefab()
+	{
+		GameObject root = Build.Root("KadaiPanel", typeof(KadaiPanel), typeof(OrenoMinatoPanel), typeof(BoxCollider));
+		OrenoMinatoPanel panel = root.GetComponent<OrenoMinatoPanel>();
+		panel.minatoGradeTable = new[]
+		{
+			new OrenoMinatoGradeInfomation { requirePoint = 1, text = "Apprentice" },
+			new OrenoMinatoGradeInfomation { requirePoint = 3, text = "Deckhand" },
+			new OrenoMinatoGradeInfomation { requirePoint = 5, text = "Harbour master" },
+		};
+		panel.nextRequirePointLabel = Build.Label(root, "NextRequirePointLabel");
+		panel.gradeTextLabel = Build.Label(root, "GradeTextLabel");
+		panel.gradeYearLabel = Build.Label(root, "GradeYearLabel");
+		panel.gradeMonthLabel = Build.Label(root, "GradeMonthLabel");
+		panel.gradeDayLabel = Build.Label(root, "GradeDayLabel");
+		panel.pointBar = Build.Child(root, "PointBar");
+		Build.Button(root, "KadaiCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
+		return Build.Prefab(root);
+	}
+
+	// the collection book (CollectButton opens it): a menu button a type, its pages of four ei, the detail pages
+	public static GameObject CollectPanelPrefab()
+	{
+		GameObject root = Build.Root("CollectPanel", typeof(CollectPanel));
+		CollectPanel panel = root.GetComponent<CollectPanel>();
+		foreach (DataManager.COLLECT_TYPE type in Enum.GetValues(typeof(DataManager.COLLECT_TYPE)))
+		{
+			ZukanMenuButton menu = Build.Button(root, "Menu " + type, typeof(ZukanMenuButton)).GetComponent<ZukanMenuButton>();
+			Build.Label(menu.gameObject, "count");
+			menu.newIcon = Build.Child(menu.gameObject, "MenuNew");
+			menu.parentPanel = panel;
+			menu._index = type;
+		}
+		panel.dragPanel = Build.Child<UIDraggablePanel>(root, "DragPanel");
+		panel.pageGrid = Build.Child<UIGrid>(panel.dragPanel.gameObject, "Grid", typeof(UICenterOnChild));
+		panel.pageGrid.cellWidth = 640f;
+		ZukanPageObject page = Build.Root("ZukanPage", typeof(ZukanPageObject)).GetComponent<ZukanPageObject>();
+		page.childItemList = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			CollectItemUI item = Build.Button(page.gameObject, "Ei " + i, typeof(CollectItemUI)).GetComponent<CollectItemUI>();
+			item.uiTexture = Build.Child<UITexture>(item.gameObject, "EiTexture");
+			item.secretMark = Build.Child(item.gameObject, "Secret");
+			item.newIcon = Build.Child(item.gameObject, "ItemNew");
+			page.childItemList[i] = item.gameObject;
+		}
+		panel.pagePrefab = Build.Prefab(page.gameObject);
+		ZukanDetailPanel detail = panel.detailPanel = Build.Child<ZukanDetailPanel>(root, "ZukanDetailPanel");
+		detail.dragPanel = Build.Child<UIDraggablePanel>(detail.gameObject, "DragPanel");
+		detail.uiGrid = Build.Child<UIGrid>(detail.dragPanel.gameObject, "Grid", typeof(UICenterOnChild));
+		detail.uiGrid.cellWidth = 640f;
+		EiDetailItem d = Build.Root("EiDetailItem", typeof(EiDetailItem)).GetComponent<EiDetailItem>();
+		d.uiTexture = Build.Child<UITexture>(d.gameObject, "EiTexture");
+		d.expLabel = Build.Label(d.gameObject, "Exp");
+		d.coinLabel = Build.Label(d.gameObject, "Coin");
+		d.countLabel = Build.Label(d.gameObject, "Count");
+		d.nameLabel = Build.Label(d.gameObject, "Name");
+		d.descLabel = Build.Label(d.gameObject, "Desc");
+		detail.detailPrefab = Build.Prefab(d.gameObject);
+		Build.Button(root, "CollectCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
+		return Build.Prefab(root);
+	}
+
+	// CameraButton opens it: the description (the camera button's first click hides it), the camera button, close
+	public static GameObject CameraDescPanelPrefab()
+	{
+		GameObject root = Build.Root("CameraDescPanel");
+		ScreenShotCameraButton camera = Build.Button(root, "ScreenShotCameraButton", typeof(ScreenShotCameraButton)).GetComponent<ScreenShotCameraButton>();
+		camera.uiTexutreOB = Build.Child(root, "CameraDescTexture", typeof(UITexture));
+		camera.uiTexutreOB.GetComponent<UITexture>().mainTexture = Build.Asset<Texture>("camera_desc");
+		camera.closeButton = Build.Button(root, "CameraCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>();
+		camera.closeButton.parentPanel = root;
+		return Build.Prefab(root);
+	}
+
+	// the screenshot, its close and next buttons; the upload panel with its check boxes, comment and button
+	public static GameObject ScreenShotPanelPrefab()
+	{
+		GameObject root = Build.Root("ScreenShotPanel", typeof(ScreenShotPanel));
+		ScreenShotPanel shot = root.GetComponent<ScreenShotPanel>();
+		shot.uiTexture = Build.Child<UITexture>(root, "ScreenShotTexture");
+		Build.Button(root, "ScreenShotCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
+		SocialUploadPanel upload = Build.Child<SocialUploadPanel>(root, "SocialUploadPanel");
+		shot.uploadPanel = upload.gameObject;
+		upload.parentPanel = root;
+		upload.uiTexture = Build.Child<UITexture>(upload.gameObject, "UploadTexture");
+		ScreenShotNextButton next = Build.Button(root, "ScreenShotNextButton", typeof(ScreenShotNextButton)).GetComponent<ScreenShotNextButton>();
+		next.socialPanel = upload;
+		next.uiTexture = shot.uiTexture;
+		SocialUploadButton button = Build.Button(upload.gameObject, "SocialUploadButton", typeof(SocialUploadButton)).GetComponent<SocialUploadButton>();
+		button.parentPanel = root;
+		button.uiTexture = upload.uiTexture;
+		button.facebookCheck = Check(upload.gameObject, "FacebookCheck");
+		button.twitterCheck = Check(upload.gameObject, "TwitterCheck");
+		button.twitterCheck.gameObject.AddComponent<TwitterCheckButton>();
+		button.albumCheck = Check(upload.gameObject, "AlbumCheck");
+		button.input = Build.Child<UIInput>(upload.gameObject, "SocialInputBox", typeof(SocialInputBox));
+		button.input.label = Build.Label(button.input.gameObject, "Label");
+		button.input.GetComponent<SocialInputBox>().input = button.input;
+		return Build.Prefab(root);
+	}
+
+	static UICheckbox Check(GameObject parent, string name)
+	{
+		UICheckbox check = Build.Button(parent, name, typeof(UICheckbox)).GetComponent<UICheckbox>();
+		check.startsChecked = false;
+		return check;
+	}
+
+	public static GameObject WaitPanelPrefab()
+	{
+		GameObject root = Build.Root("WaitPanel", typeof(WaitPanel));
+		root.GetComponent<WaitPanel>()._label = Build.Label(root, "Label");
 		return Build.Prefab(root);
 	}
 

@@ -7,25 +7,6 @@ public class AdTests : GameTest
 	const string Fluct = "AndroidJavaClass jp.fluct.unity.FluctPlugin.";
 	const string GameFeat = "AndroidJavaClass jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin.";
 
-	// the main scene with the osusume button (the GameFeat wall) and its new-arrow in the main panel
-	static void MainSceneWithOsusumeButton()
-	{
-		Host.RegisterScene("mainScene_new", () =>
-		{
-			Scenes.MainScene();
-			GameObject button = Build.Root("OsusumeButton", typeof(BoxCollider), typeof(UIButton), typeof(OsusumeButton));
-			OsusumeButton osusume = button.GetComponent<OsusumeButton>();
-			osusume.buttonSprite = Build.Child<UISprite>(button, "Sprite");
-			osusume.spriteName = new[] { "osusume", "osusume_new", "osusume_free" };
-			osusume.buttonSprite.spriteName = "osusume";
-			NewArrowMark arrow = Build.Child<NewArrowMark>(button, "NewArrowMark");
-			arrow.arrowSprite = Build.Child<UISprite>(arrow.gameObject, "Arrow");
-			arrow.newSprite = Build.Child<UISprite>(arrow.gameObject, "New");
-			button.transform.parent = GameObject.Find("MainPanel").transform;
-			Build.Activate(button);
-		});
-	}
-
 	// the Fluct icon's last call, null if none
 	static string FluctIcon()
 	{
@@ -40,7 +21,6 @@ public class AdTests : GameTest
 	[Fact]
 	public void MoreAppsGameFeatWallAndFluctBannerReachTheDevice()
 	{
-		MainSceneWithOsusumeButton();
 		Application.LoadLevel("titleScene");
 		Host.Run(0.2f);
 		Click("TitleSkipButton");
@@ -65,7 +45,6 @@ public class AdTests : GameTest
 	[Fact]
 	public void OsusumeButtonBlinksAndNewArrowLoadsAnotherPopupAdAfterSevenSeconds()
 	{
-		MainSceneWithOsusumeButton();
 		StartMainScene();
 		UISprite sprite = Find<UISprite>("Sprite");
 		Host.Run(2.2f);
@@ -94,8 +73,9 @@ public class AdTests : GameTest
 		if (levelUp)
 		{
 			Host.Run(2f);
+			int ads = Count(GameFeat + "loadPopupAd(currentActivity, Main Camera)");
 			Click("LevelUpCloseButton");
-			Assert.Equal(1, Count(GameFeat + "loadPopupAd(currentActivity, Main Camera)"));
+			Assert.Equal(ads + 1, Count(GameFeat + "loadPopupAd(currentActivity, Main Camera)"));
 		}
 		foreach (Vector2 p in Places.Skip(1)) Pull(p);
 		Host.Run(5f);

@@ -4,11 +4,11 @@ using Xunit;
 
 public class FlowTextTests : GameTest
 {
-	// the main scene with its UISpawnManager's debug switch set as in the inspector
+	// the main scene with the setting EI_DEBUG on or off
 	static void StartMainScene(bool debug)
 	{
+		System.Environment.SetEnvironmentVariable("EI_DEBUG", debug ? "1" : null);
 		Application.LoadLevel("mainScene_new");
-		((UISpawnManager)Object.FindObjectOfType(typeof(UISpawnManager))).bDebug = debug;
 		Host.Step();
 	}
 

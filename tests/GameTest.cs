@@ -32,6 +32,7 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 		Application.persistentDataPath = saveFolder;
 		WWW.redirectHost = "127.0.0.1:9";	// no web clock on this machine unless a test asks TimeServerHost
+		Environment.SetEnvironmentVariable("EI_DEBUG", null);
 		Scenes.Register();
 	}
 
@@ -77,12 +78,14 @@ public abstract class GameTest : IDisposable
 		return GameObject.FindObjectOfType<YamiTicketAnimationPanel>();
 	}
 
-	// the stage select opened by ShopButton, the round started by YamiStartButton
+	// the stage select opened by ShopButton, the round started by YamiStartButton, its start panel closed
 	protected static void StartRoundByClicks()
 	{
 		Click("ShopButton");
 		Host.Run(0.5f);
 		Click("YamiStartButton");
+		Host.Step();
+		Click("StartDryCloseButton");
 	}
 
 	// the clock moved past the drying time

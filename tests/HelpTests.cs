@@ -19,15 +19,14 @@ public class HelpTests : GameTest
 	// the indicator: a lit ball "o" for the page shown, "-" for the others
 	static string Balls()
 	{
-		return string.Concat(Find<IndigateBall>("IndigateBall").transform.Cast<Transform>()
+		return string.Concat(Find<IndigateBall>("HelpPopup/IndigateBall").transform.Cast<Transform>()
 			.Select(b => b.GetComponent<UISprite>().spriteName == "03.collection_indca01 copy" ? "o" : "-"));
 	}
 
-	// NGUI's part of a swipe: the panel dragged by some pages, then centred on the nearest page when the finger lifts
+	// the finger drags the pages by some pages' width and lifts
 	static void Swipe(int pages)
 	{
-		Popup()._dragpanel.MoveRelative(Vector3.left * 640f * pages);
-		Popup()._grid.GetComponent<UICenterOnChild>().Recenter();
+		Assert.True(UICamera.Swipe(GameObject.Find("HelpPopup/DragPanel/Grid/page 0"), new Vector2(-640f * pages, 0)));
 		Host.Step();
 	}
 

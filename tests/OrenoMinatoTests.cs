@@ -4,11 +4,6 @@ using Xunit;
 
 public class OrenoMinatoTests : GameTest
 {
-	public OrenoMinatoTests()
-	{
-		MissionTests.Register();
-	}
-
 	static int LevelUpSounds()
 	{
 		return Find<AudioSource>("Effect").played.FindAll(c => c.name == "SE_MINATO_LEVEL_UP").Count;
@@ -26,8 +21,8 @@ public class OrenoMinatoTests : GameTest
 
 	static void OpenKadaiPanel()
 	{
-		MissionTests.Open("MissionButton", UiPanelManager.UI_PANEL.MISSION);
-		MissionTests.Open("OrenoMinatoButton", UiPanelManager.UI_PANEL.ORENOMINATO);
+		MissionTests.Open("MissionButton");
+		MissionTests.Open("OrenoMinatoButton");
 	}
 
 	static void CloseKadaiPanel()
@@ -47,11 +42,11 @@ public class OrenoMinatoTests : GameTest
 	{
 		StartMainScene();
 		MissionTests.Plays(5);
-		MissionTests.Open("MissionButton", UiPanelManager.UI_PANEL.MISSION);
+		MissionTests.Open("MissionButton");
 		GameObject mark = GameObject.Find("OrenoMinatoButton").transform.FindChild("NewIcon").gameObject;
 		Assert.True(mark.activeSelf);
 
-		MissionTests.Open("OrenoMinatoButton", UiPanelManager.UI_PANEL.ORENOMINATO);
+		MissionTests.Open("OrenoMinatoButton");
 		Assert.False(mark.activeSelf);
 		Assert.Equal("Apprentice 20 " + Today(), Shown());
 		Assert.Equal(1, LevelUpSounds());
@@ -62,9 +57,9 @@ public class OrenoMinatoTests : GameTest
 		Assert.True(bar.activeSelf);
 
 		CloseKadaiPanel();
-		MissionTests.Open("MissionButton", UiPanelManager.UI_PANEL.MISSION);
+		MissionTests.Open("MissionButton");
 		Assert.False(mark.activeSelf);
-		MissionTests.Open("OrenoMinatoButton", UiPanelManager.UI_PANEL.ORENOMINATO);
+		MissionTests.Open("OrenoMinatoButton");
 		Assert.Equal(1, LevelUpSounds());
 	}
 

@@ -83,9 +83,6 @@ public class PanelTests : GameTest
 	[Fact]
 	public void WaitPanelCountsDotsThenTimesOutIntoTheSystemMessage()
 	{
-		GameObject wait = Build.Root("WaitPanel", typeof(WaitPanel));
-		wait.GetComponent<WaitPanel>()._label = Build.Label(wait, "Label");
-		Host.RegisterResource("Panel/WaitPanel", Build.Prefab(wait));
 		StartMainScene();
 		Click("HelpCloseButton");
 		UiPanelManager panels = GameManager.Instance.GetUiPanelManager();
@@ -113,19 +110,30 @@ public class PanelTests : GameTest
 		Assert.False(panels.IsPopupPanel());
 	}
 
+	// the round's start panel shows the stage's items until it is closed; the shop panel and a popup hold the ei too
 	[Fact]
 	public void EiIgnoreTouchesWhileAPanelIsOpen()
 	{
 		StartMainScene();
 		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(1);
-		StartRoundByClicks();
+		DataManager.Instance.AddItemCount(CookItem.COOKITEM.HIPPATAKU, 2);
+		Click("ShopButton");
 		Host.Run(0.5f);
+		Click("YamiStartButton");
+		Host.Run(0.5f);
+		Assert.Equal(new Vector3(0, 50, -100), Find<StartDryPanel>("StartDryPanel(Clone)").transform.localPosition);
+		Assert.Equal("HIPPATAKU", Find<UITexture>("Equip_3/ItemTexture").mainTexture.name);
+		Assert.Equal("2", Find<UILabel>("Equip_3/CountLabel").text);
+		Assert.Equal("0", Find<UILabel>("Equip_6/CountLabel").text);
 		List<AudioClip> effects = GameManager.Instance.GetSoundManager().effectSource.played;
+		Pull();
+		Assert.Empty(effects);
+		Click("StartDryCloseButton");
 		Click("ShopButton");
 		Pull();
 		Assert.Empty(effects);
-		GameObject.Find("ShopPanel").SetActive(false);
+		Click("ShopCloseButton");
 		Popup(PopupMessagePanel.POPUP_MESSAGE.OK);
 		Pull();
 		Assert.Empty(effects);

@@ -11,9 +11,7 @@ public class PlayerDataTests : GameTest
 		StartMainScene();
 		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(1);
-		Click("ShopButton");
-		Host.Step();
-		Click("YamiStartButton");
+		StartRoundByClicks();
 		Host.Run(0.5f);
 		Dry();
 		Host.Run(0.5f);	// dried and changed; the one at 220,828 pulled down into the box

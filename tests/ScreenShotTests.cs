@@ -11,18 +11,10 @@ public class ScreenShotTests : GameTest
 	{
 		Application.persistentDataPath = Path.Combine(saveFolder, "Android", "data", "ei", "files");
 		album = Directory.CreateDirectory(Path.Combine(saveFolder, "DCIM", "Camera")).FullName;
-		Host.RegisterResource("Panel/ScreenShotPanel_default", ScreenShotPanelPrefab());
-		GameObject wait = Build.Root("WaitPanel", typeof(WaitPanel));
-		wait.GetComponent<WaitPanel>()._label = Build.Label(wait, "Label");
-		Host.RegisterResource("Panel/WaitPanel", Build.Prefab(wait));
 		StartMainScene();
 		Click("HelpCloseButton");
-		GameObject panel = Build.Child(GameObject.Find("UI Root"), "CameraPanel");
-		ScreenShotCameraButton camera = Build.Button(panel, "ScreenShotCameraButton", typeof(ScreenShotCameraButton)).GetComponent<ScreenShotCameraButton>();
-		camera.uiTexutreOB = Build.Child(panel, "CameraDescTexture", typeof(UITexture));
-		camera.closeButton = Build.Button(panel, "CameraCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>();
-		camera.closeButton.parentPanel = panel;
-		Host.Run(0.2f);
+		Click("CameraButton");
+		Host.Step();
 		LogOut();
 	}
 
@@ -31,40 +23,6 @@ public class ScreenShotTests : GameTest
 	{
 		TwitterAndroid.logout();
 		FacebookAndroid.logout();
-	}
-
-	// the screenshot, its texture, close and next buttons; the upload panel with its check boxes, comment and button
-	static GameObject ScreenShotPanelPrefab()
-	{
-		GameObject root = Build.Root("ScreenShotPanel", typeof(ScreenShotPanel));
-		ScreenShotPanel shot = root.GetComponent<ScreenShotPanel>();
-		shot.uiTexture = Build.Child<UITexture>(root, "ScreenShotTexture");
-		Build.Button(root, "ScreenShotCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
-		SocialUploadPanel upload = Build.Child<SocialUploadPanel>(root, "SocialUploadPanel");
-		shot.uploadPanel = upload.gameObject;
-		upload.parentPanel = root;
-		upload.uiTexture = Build.Child<UITexture>(upload.gameObject, "UploadTexture");
-		ScreenShotNextButton next = Build.Button(root, "ScreenShotNextButton", typeof(ScreenShotNextButton)).GetComponent<ScreenShotNextButton>();
-		next.socialPanel = upload;
-		next.uiTexture = shot.uiTexture;
-		SocialUploadButton button = Build.Button(upload.gameObject, "SocialUploadButton", typeof(SocialUploadButton)).GetComponent<SocialUploadButton>();
-		button.parentPanel = root;
-		button.uiTexture = upload.uiTexture;
-		button.facebookCheck = Check(upload.gameObject, "FacebookCheck");
-		button.twitterCheck = Check(upload.gameObject, "TwitterCheck");
-		button.twitterCheck.gameObject.AddComponent<TwitterCheckButton>();
-		button.albumCheck = Check(upload.gameObject, "AlbumCheck");
-		button.input = Build.Child<UIInput>(upload.gameObject, "SocialInputBox", typeof(SocialInputBox));
-		button.input.label = Build.Label(button.input.gameObject, "Label");
-		button.input.GetComponent<SocialInputBox>().input = button.input;
-		return Build.Prefab(root);
-	}
-
-	static UICheckbox Check(GameObject parent, string name)
-	{
-		UICheckbox check = Build.Button(parent, name, typeof(UICheckbox)).GetComponent<UICheckbox>();
-		check.startsChecked = false;
-		return check;
 	}
 
 	// the camera button (its first click hides the description), the screenshot, the upload panel, the comment typed
@@ -90,12 +48,15 @@ public class ScreenShotTests : GameTest
 		Click("ScreenShotCameraButton");
 		Host.Step();
 		Assert.Single(GUI.drawn); // the flash
-		Assert.False(GameObject.Find("CameraPanel"));
+		Assert.False(GameObject.Find("CameraDescPanel(Clone)"));
 		Assert.False(GameObject.Find("MainPanel"));
 		Assert.Contains(GameManager.Instance.GetSoundManager().effectSource.played, c => c.name == "SE_CAMERA");
 		Texture shot = Find<UITexture>("ScreenShotTexture").mainTexture;
 		Assert.Equal(640, shot.width);
 		Assert.Equal(1136, shot.height);
+		Color[] pixels = ((Texture2D)shot).GetPixels();	// the stand-in's screen, read after the frame: blank
+		Assert.Equal(Color.black, pixels[0]);
+		Assert.Equal(Color.black, pixels[pixels.Length - 1]);
 		Assert.False(GameObject.Find("SocialUploadPanel"));
 		Host.Run(0.5f);
 		Assert.Empty(GUI.drawn);

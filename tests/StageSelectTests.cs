@@ -6,7 +6,7 @@ public class StageSelectTests : GameTest
 {
 	static string Text(string name)
 	{
-		return Find<UILabel>(name).text;
+		return Find<UILabel>("YamiTicketPanel(Clone)/DescBox/" + name).text;
 	}
 
 	static string StartLabel()
@@ -17,7 +17,7 @@ public class StageSelectTests : GameTest
 	// the indicator ball that is lit
 	static int LitBall()
 	{
-		Transform balls = GameObject.Find("IndigateBall").transform;
+		Transform balls = GameObject.Find("YamiTicketPanel(Clone)/IndigateBall").transform;
 		for (int i = 0; i < balls.childCount; i++)
 			if (balls.GetChild(i).GetComponent<UISprite>().spriteName == "03.collection_indca01 copy") return i;
 		return -1;
@@ -55,15 +55,12 @@ public class StageSelectTests : GameTest
 	}
 
 	[Fact]
-	public void PageButtonsStopAtBothEnds()
+	public void SwipeAndPageButtonsStopAtBothEnds()
 	{
 		OpenStageSelect();
 		Assert.False(UICamera.Click(GameObject.Find("PageLeftButton")));
-		for (int i = 0; i < 4; i++)
-		{
-			Click("PageRightButton");
-			Host.Run(0.3f);
-		}
+		Assert.True(UICamera.Swipe(GameObject.Find("Boat_0"), new Vector2(-1700, 0)));	// past the last boat
+		Host.Run(0.3f);
 		Assert.Equal("Stage 4", Text("name"));
 		Assert.Equal(4, LitBall());
 		Assert.False(UICamera.Click(GameObject.Find("PageRightButton")));
@@ -79,9 +76,8 @@ public class StageSelectTests : GameTest
 		OpenStageSelect();
 		Click("PageRightButton");
 		Host.Run(0.3f);
-		GameObject helper = GameObject.Find("UraModeHelper");
 		UISprite boat1 = GameObject.Find("Boat_1").transform.FindChild("character").GetComponent<UISprite>();
-		helper.SendMessage("ChangePanel");	// what the ura button's UIButtonMessage sends
+		Click("UraButton");
 		Host.Run(1f);
 		Assert.Equal("boat_1_ura", boat1.spriteName);
 		Assert.Null(GameObject.Find("BasicMessageBox"));
@@ -89,12 +85,12 @@ public class StageSelectTests : GameTest
 		Assert.NotNull(GameObject.Find("YamiTextBox2"));
 		Assert.Null(GameObject.Find("YamiTextBox1"));
 
-		helper.SendMessage("ChangePanel");
+		Click("UraButton");
 		Host.Run(1f);
 		Assert.Equal("boat_1", boat1.spriteName);
 		Assert.NotNull(GameObject.Find("BasicMessageBox"));
 
-		helper.SendMessage("ChangePanel");
+		Click("UraButton");
 		Host.Run(1f);
 		Click("PageRightButton");
 		Host.Run(0.3f);

@@ -62,13 +62,7 @@ public class TicketTests : GameTest
 	public void TicketCountLabelsAndSpriteFollowTheTickets()
 	{
 		StartMainScene();
-		GameObject box = Build.Root("TicketBox");
-		Build.Child<YamiTicketCountLabel>(box, "YamiTicketCountLabel", typeof(UILabel));
-		Build.Child<YamiCountSprite>(box, "YamiCountSprite", typeof(UISprite));
-		YamiMessageBox message = Build.Child<YamiMessageBox>(box, "YamiMessageBox");
-		message._countLabel = Build.Label(box, "MessageCountLabel");
-		message.ticketCountFormat = "{0} tickets";
-		Build.Activate(box);
+		Click("HelpCloseButton");
 		Host.Run(0.2f);
 		Assert.Equal("0 count", Find<UILabel>("YamiTicketCountLabel").text);
 		Assert.Equal("ui_yami_ticket_count_black", Find<UISprite>("YamiCountSprite").spriteName);
@@ -76,9 +70,13 @@ public class TicketTests : GameTest
 		DataManager.Instance.AddTicket(2);
 		Host.Run(0.2f);
 		Assert.Equal("2 count", Find<UILabel>("YamiTicketCountLabel").text);
-		Assert.Equal("2 tickets", Find<UILabel>("MessageCountLabel").text);
-		box.SetActive(false);	// the box shown again
-		box.SetActive(true);
+		Click("ShopButton");
+		Host.Run(0.2f);
+		DataManager.Instance.AddTicket(1);
+		Host.Run(0.2f);
+		Assert.Equal("3 tickets", Find<UILabel>("MessageCountLabel").text);
+		Restart();	// the start panel shown again
+		StartMainScene();
 		Assert.Equal("ui_yami_ticket_count_green", Find<UISprite>("YamiCountSprite").spriteName);
 	}
 
@@ -86,27 +84,17 @@ public class TicketTests : GameTest
 	public void TicketCountChooserShowsAnItemPerTicketAndTakesTheClickedCount()
 	{
 		StartMainScene();
+		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(2);
-		GameObject root = Build.Root("TicketSelect");
-		SelectTicketCountButton button = Build.Button(root, "SelectTicketCountButton", typeof(SelectTicketCountButton)).GetComponent<SelectTicketCountButton>();
-		button.dragPanel = Build.Child(root, "TicketDragPanel", typeof(TicketDragPanel));
-		button.dragPanel.SetActive(false);
-		GameObject[] items = new GameObject[3];
-		for (int i = 0; i < items.Length; i++)
-		{
-			items[i] = Build.Button(button.dragPanel, "TicketCount_" + (i + 1), typeof(TicketCountItem));
-			items[i].GetComponent<TicketCountItem>().count = i + 1;
-			items[i].GetComponent<TicketCountItem>().ticketButton = button;
-		}
-		button.dragPanel.GetComponent<TicketDragPanel>().itemList = items;
-		Build.Activate(root);
-		Host.Step();
+		Click("ShopButton");
+		Host.Run(0.2f);
+		Assert.Null(GameObject.Find("TicketDragPanel"));
 
 		Click("SelectTicketCountButton");
 		Assert.NotNull(GameObject.Find("TicketCount_2"));
 		Assert.Null(GameObject.Find("TicketCount_3"));
 		Click("TicketCount_2");
-		Assert.Equal(2, button.GetCount());
+		Assert.Equal(2, Find<SelectTicketCountButton>("SelectTicketCountButton").GetCount());
 		Click("SelectTicketCountButton");
 		Assert.Null(GameObject.Find("TicketDragPanel"));
 	}

@@ -61,15 +61,11 @@ public class TitleTests : GameTest
 	[Fact]
 	public void LinksOpenTheAndroidPageWhenThereIsOneElseTheWebPage()
 	{
-		GameObject root = Build.Root("Links");
-		LinkButton web = Build.Button(root, "WebLink", typeof(LinkButton)).GetComponent<LinkButton>();
-		web.webPage = "http://example.com/web";
-		LinkButton android = Build.Button(root, "AndroidLink", typeof(LinkButton)).GetComponent<LinkButton>();
-		android.webPage = "http://example.com/other";
-		android.androidWebPage = "market://details?id=example";
-		Build.Activate(root);
-		Click("WebLink");
-		Click("AndroidLink");
-		Assert.Equal(new[] { "OpenURL http://example.com/web", "OpenURL market://details?id=example" }, Host.log.FindAll(l => l.StartsWith("OpenURL")));
+		Launch();
+		Click("TitleSkipButton");
+		Host.Run(0.1f);
+		Click("HomePageButton");
+		Click("ReviewButton");
+		Assert.Equal(new[] { "OpenURL http://example.com/ei", "OpenURL market://details?id=example.ei" }, Host.log.FindAll(l => l.StartsWith("OpenURL")));
 	}
 }

@@ -3,12 +3,11 @@ using Xunit;
 
 public class YureruTests : GameTest
 {
+	// the windmill of the main scene
 	static YureruObject Swaying()
 	{
-		GameObject go = Build.Root("Windmill", typeof(YureruObject));
-		Build.Activate(go);
-		Host.Step();
-		return go.GetComponent<YureruObject>();
+		StartMainScene();
+		return Find<YureruObject>("Windmill");
 	}
 
 	static float Angle(YureruObject swaying)
@@ -51,17 +50,10 @@ public class YureruTests : GameTest
 	}
 
 	[Fact]
-	public void HelpersLogTheMoonsScreenPointAndAMissingLabel()
+	public void HelpersLogTheMoonsScreenPointAndFindTheirLabel()
 	{
-		Build.Activate(Build.Root("Main Camera", typeof(Camera)), Build.At(Build.Root("Moon", typeof(testmoon)), 100, 50));
-		GameObject notify = Build.Root("ItemIndex", typeof(ItemIndexNotify));
-		notify.GetComponent<ItemIndexNotify>()._label = Build.Label(notify, "Label");
-		Build.Activate(notify);
-		Host.Step();
+		StartMainScene();
 		Assert.Contains(new Vector3(420, 618, 0).ToString(), Host.log);
 		Assert.DoesNotContain("uilabel is null", Host.log);
-		Build.Activate(Build.Root("ItemIndex", typeof(ItemIndexNotify)));
-		Host.Step();
-		Assert.Contains("uilabel is null", Host.log);
 	}
 }

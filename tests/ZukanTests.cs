@@ -3,54 +3,13 @@ using UnityEngine;
 using Xunit;
 using EI = EiObject.EI_INDEX;
 
-// The collection book: Panel/CollectPanel built as its scripts look it up; ei collected as EiObject reports them.
+// The collection book: CollectButton opens Panel/CollectPanel; ei collected as EiObject reports them.
 public class ZukanTests : GameTest
 {
 	public ZukanTests()
 	{
-		Host.RegisterResource("Panel/CollectPanel", CollectPanelPrefab());
 		StartMainScene();
-	}
-
-	static GameObject CollectPanelPrefab()
-	{
-		GameObject root = Build.Root("CollectPanel", typeof(CollectPanel));
-		CollectPanel panel = root.GetComponent<CollectPanel>();
-		foreach (DataManager.COLLECT_TYPE type in Enum.GetValues(typeof(DataManager.COLLECT_TYPE)))
-		{
-			ZukanMenuButton menu = Build.Button(root, "Menu " + type, typeof(ZukanMenuButton)).GetComponent<ZukanMenuButton>();
-			Build.Label(menu.gameObject, "count");
-			menu.newIcon = Build.Child(menu.gameObject, "MenuNew");
-			menu.parentPanel = panel;
-			menu._index = type;
-		}
-		panel.dragPanel = Build.Child<UIDraggablePanel>(root, "DragPanel");
-		panel.pageGrid = Build.Child<UIGrid>(panel.dragPanel.gameObject, "Grid");
-		ZukanPageObject page = Build.Root("ZukanPage", typeof(ZukanPageObject)).GetComponent<ZukanPageObject>();
-		page.childItemList = new GameObject[4];
-		for (int i = 0; i < 4; i++)
-		{
-			CollectItemUI item = Build.Button(page.gameObject, "Ei " + i, typeof(CollectItemUI)).GetComponent<CollectItemUI>();
-			item.uiTexture = Build.Child<UITexture>(item.gameObject, "EiTexture");
-			item.secretMark = Build.Child(item.gameObject, "Secret");
-			item.newIcon = Build.Child(item.gameObject, "ItemNew");
-			page.childItemList[i] = item.gameObject;
-		}
-		panel.pagePrefab = Build.Prefab(page.gameObject);
-		ZukanDetailPanel detail = panel.detailPanel = Build.Child<ZukanDetailPanel>(root, "ZukanDetailPanel");
-		detail.dragPanel = Build.Child<UIDraggablePanel>(detail.gameObject, "DragPanel");
-		detail.uiGrid = Build.Child<UIGrid>(detail.dragPanel.gameObject, "Grid", typeof(UICenterOnChild));
-		detail.uiGrid.cellWidth = 640f;
-		EiDetailItem d = Build.Root("EiDetailItem", typeof(EiDetailItem)).GetComponent<EiDetailItem>();
-		d.uiTexture = Build.Child<UITexture>(d.gameObject, "EiTexture");
-		d.expLabel = Build.Label(d.gameObject, "Exp");
-		d.coinLabel = Build.Label(d.gameObject, "Coin");
-		d.countLabel = Build.Label(d.gameObject, "Count");
-		d.nameLabel = Build.Label(d.gameObject, "Name");
-		d.descLabel = Build.Label(d.gameObject, "Desc");
-		detail.detailPrefab = Build.Prefab(d.gameObject);
-		Build.Button(root, "CollectCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
-		return Build.Prefab(root);
+		Click("HelpCloseButton");
 	}
 
 	// what EiObject.CollectEi reports when the finger pulls a changed ei into the box
@@ -63,10 +22,9 @@ public class ZukanTests : GameTest
 		}
 	}
 
-	// the collection button opens Panel/CollectPanel through UiPanelManager (no script of the first commit does the click)
 	static void OpenZukan()
 	{
-		GameManager.Instance.GetUiPanelManager().PopupPanel(UiPanelManager.UI_PANEL.COLLECTION);
+		Click("CollectButton");
 		Host.Step();
 	}
 
@@ -78,6 +36,13 @@ public class ZukanTests : GameTest
 	static void ClickEi(int page, int slot)
 	{
 		Assert.True(UICamera.Click(Part("DragPanel/Grid/page " + page + "/Ei " + slot).gameObject));
+		Host.Step();
+	}
+
+	// the finger drags across that part by dx and lifts
+	static void Swipe(string path, float dx)
+	{
+		Assert.True(UICamera.Swipe(Part(path).gameObject, new Vector2(dx, 0)));
 		Host.Step();
 	}
 
@@ -123,14 +88,14 @@ public class ZukanTests : GameTest
 		Assert.Equal(new[] { "TERENECO", "6", "12", "2" }, new[] { shown.nameLabel.text, shown.expLabel.text, shown.coinLabel.text, shown.countLabel.text });
 		Assert.Equal("TERENECO", shown.uiTexture.mainTexture.name);
 		Assert.True(buttonNew.activeSelf);
-		Click("Menu MINONEKO_TOMODACHI");
-		Host.Step();
-		Assert.False(Shown("DragPanel/Grid/page 0/Ei 1/ItemNew"));
-		Assert.True(Shown("DragPanel/Grid/page 0/Ei 0/ItemNew"));
-
-		ClickEi(0, 0);
+		Swipe("ZukanDetailPanel/DragPanel", 640);	// back to the detail page before
 		Assert.Equal("MINONECO", DetailShown().nameLabel.text);
 		Assert.False(buttonNew.activeSelf);
+		Click("Menu MINONEKO_TOMODACHI");
+		Host.Step();
+		Assert.False(Shown("DragPanel/Grid/page 0/Ei 0/ItemNew") || Shown("DragPanel/Grid/page 0/Ei 1/ItemNew"));
+		Swipe("DragPanel/Grid/page 0", -640);
+		Assert.Equal("page 1", Part("DragPanel/Grid").GetComponent<UICenterOnChild>().centeredObject.name);
 
 		Click("CollectCloseButton");
 		Host.Step();
@@ -164,7 +129,6 @@ public class ZukanTests : GameTest
 	{
 		Collect(EI.NN);
 		Restart();
-		Host.RegisterResource("Panel/CollectPanel", CollectPanelPrefab());
 		StartMainScene();
 		Assert.False(GameObject.Find("CollectButton").transform.Find("NewIcon").gameObject.activeSelf);
 		OpenZukan();

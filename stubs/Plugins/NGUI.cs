@@ -186,6 +186,18 @@ public class UIButton : MonoBehaviour
 	}
 }
 
+// A click sets the target active or inactive (state).
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick()
+	{
+		if (target != null) target.SetActive(state);
+	}
+}
+
 public class UIImageButton : MonoBehaviour
 {
 }
@@ -286,6 +298,22 @@ public class UICamera : MonoBehaviour
 		Collider col = go.collider;
 		if (col != null && !col.enabled) return false;
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// Host helper: a finger that drags across go by delta and lifts. The draggable panel that holds go moves with it;
+	// as the finger lifts, the centring grid under that panel centres its nearest child. Returns whether a panel moved.
+	public static bool Swipe(GameObject go, Vector2 delta)
+	{
+		UIDraggablePanel drag = null;
+		for (Transform t = go != null && go.activeInHierarchy ? go.transform : null; t != null && drag == null; t = t.parent)
+		{
+			drag = t.GetComponent<UIDraggablePanel>();
+		}
+		if (drag == null) return false;
+		drag.MoveRelative(new Vector3(delta.x, delta.y, 0f));
+		UICenterOnChild center = drag.GetComponentInChildren<UICenterOnChild>();
+		if (center != null) center.Recenter();
 		return true;
 	}
 }

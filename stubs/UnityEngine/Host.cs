@@ -99,17 +99,23 @@ namespace UnityEngine
 				if (!b.started && Runs(b)) { b.started = true; Call(b, "Start", null); }
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b)) Call(b, "FixedUpdate", null);
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b) && b.started) Call(b, "Update", null);
-			foreach (MonoBehaviour b in Behaviours())
-				if (Runs(b))
-					foreach (Coroutine co in b.coroutines.ToArray())
-						if (!co.done && co.Ready()) co.MoveNext();
+			Coroutines(co => co.Ready());
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b) && b.started) Call(b, "LateUpdate", null);
 			foreach (Animation a in Animation.all.ToArray()) if (a.gameObject.Live) a.Advance(deltaTime);
 			Triggers();
 			GUI.drawn.Clear();
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b)) Call(b, "OnGUI", null);
+			Coroutines(co => co.AtEndOfFrame);
 			EndOfFrame();
 			inFrame = false;
+		}
+
+		static void Coroutines(Predicate<Coroutine> due)
+		{
+			foreach (MonoBehaviour b in Behaviours())
+				if (Runs(b))
+					foreach (Coroutine co in b.coroutines.ToArray())
+						if (!co.done && due(co)) co.MoveNext();
 		}
 
 		static void EndOfFrame()

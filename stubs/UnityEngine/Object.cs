@@ -153,10 +153,19 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 
+		// a name, or a path of names ("Parent/Child") that ends at the object, as Unity's GameObject.Find takes
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Host.Objects()) if (go.name == name && go.Live) return go;
+			string[] path = name.Split('/');
+			foreach (GameObject go in Host.Objects()) if (go.Live && Ends(go.transform, path)) return go;
 			return null;
+		}
+
+		static bool Ends(Transform t, string[] path)
+		{
+			for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+				if (t == null || t.name != path[i]) return false;
+			return true;
 		}
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -222,6 +231,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	// resumes after the frame is drawn (after OnGUI)
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -234,9 +246,11 @@ namespace UnityEngine
 			stack.Push(routine);
 		}
 
+		internal bool AtEndOfFrame { get { return waitFor is WaitForEndOfFrame; } }
+
 		internal bool Ready()
 		{
-			if (Time.time < waitUntil) return false;
+			if (Time.time < waitUntil || AtEndOfFrame) return false;
 			if (waitFor is WWW) return ((WWW)waitFor).isDone;
 			if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
 			return true;

@@ -173,6 +173,12 @@ namespace UnityEngine
 		public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void Apply() { }
+		// the stand-in draws nothing: the screen it reads is blank (opaque black)
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int y = 0; y < source.height; y++)
+				for (int x = 0; x < source.width; x++) SetPixel(destX + x, destY + y, Color.black);
+		}
 
 		// rows from the top, RGBA bytes, as image files hold them
 		internal byte[] Rgba()
@@ -219,16 +225,17 @@ namespace UnityEngine
 		public float length = 1f;
 	}
 
-	// keeps what it plays, so a run can see which sound played
+	// keeps what it plays and writes it to the output, so a run can see which sound played
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop;
 		public bool isPlaying { get; private set; }
 		public readonly List<AudioClip> played = new List<AudioClip>();
-		public void Play() { isPlaying = clip != null; played.Add(clip); }
+		public void Play() { isPlaying = clip != null; Played(clip); }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+		public void PlayOneShot(AudioClip clip) { Played(clip); }
+		void Played(AudioClip c) { played.Add(c); Debug.Log("AudioSource " + name + " plays " + (c == null ? "nothing" : c.name)); }
 	}
 
 	public class AnimationState

@@ -127,6 +127,7 @@ public class GameManager : MonoBehaviour
 		SetDryStart(true);
 		eiSpawnManager.DisposeEiObject(stage, rareEiCount);
 		StatisticsManager.Instance.AddTotalPlayCount();
+		uiPanelManager.PopupPanel(UiPanelManager.UI_PANEL.START_DRYPANEL);
 	}
 
 	public void DryFinish()
@@ -171,7 +172,16 @@ public class GameManager : MonoBehaviour
 
 	public void CaptureScreenShot()
 	{
+		StartCoroutine(ReadScreen());
+	}
+
+	// 描画が終わった画面を読み込んでからスクリーンショットのパネルに渡す
+	IEnumerator ReadScreen()
+	{
+		yield return new WaitForEndOfFrame();
 		Texture2D texture = new Texture2D(Screen.width, Screen.height);
+		texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		texture.Apply();
 		GameObject panel = uiPanelManager.PopupPanel(UiPanelManager.UI_PANEL.SCREENSHOTPANEL);
 		panel.GetComponent<ScreenShotPanel>().SetContent(texture);
 	}
