@@ -105,7 +105,7 @@ public static class Program
 		return 0;
 	}
 
-	// an active object and its active children, indented, with what its label, sprite, texture and popup list show
+	// an active object and its active children, indented, with its turn and what its label, sprite, texture, centring grid and popup list show
 	static void Print(Transform t, string indent)
 	{
 		StringBuilder s = new StringBuilder(indent + t.name);
@@ -113,8 +113,11 @@ public static class Program
 		if (label != null) s.Append(" \"" + label.text + "\"");
 		UISprite sprite = t.GetComponent<UISprite>();
 		if (sprite != null) s.Append(" (" + sprite.spriteName + ")");
+		if (t.localEulerAngles.z != 0f) s.Append(" turned " + t.localEulerAngles.z.ToString("0", CultureInfo.InvariantCulture) + "°");
 		UITexture texture = t.GetComponent<UITexture>();
 		if (texture != null && texture.mainTexture != null) s.Append(" <" + texture.mainTexture.name + ">");
+		UICenterOnChild center = t.GetComponent<UICenterOnChild>();
+		if (center != null && center.centeredObject != null) s.Append(" centred on " + center.centeredObject.name);
 		UIPopupList list = t.GetComponent<UIPopupList>();
 		if (list != null) s.Append(" [" + string.Join(", ", list.items) + "] selection \"" + list.selection + "\"");
 		Console.WriteLine(s);
