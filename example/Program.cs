@@ -66,12 +66,14 @@ public static class Program
 			return 0;
 		case "swipe":
 			int cut = w.Length > 1 ? w[1].LastIndexOf(' ') : -1;
+			string held = cut < 0 ? "" : w[1].Substring(0, cut);
 			if (cut < 0 || float.IsNaN(n[n.Length - 1])) Console.WriteLine("swipe <name> <dx>");
-			else if (!UICamera.Swipe(GameObject.Find(w[1].Substring(0, cut)), new Vector2(n[n.Length - 1], 0))) Console.WriteLine("no active draggable panel holds '" + w[1].Substring(0, cut) + "'");
+			else if (!UICamera.Swipe(GameObject.Find(held), new Vector2(n[n.Length - 1], 0))) Console.WriteLine("no active draggable panel holds '" + held + "'");
 			return 0;
 		case "type":
 			string[] typed = w.Length > 1 ? w[1].Split(new[] { ' ' }, 2) : new string[0];
-			UIInput input = typed.Length > 0 && GameObject.Find(typed[0]) != null ? GameObject.Find(typed[0]).GetComponent<UIInput>() : null;
+			GameObject field = typed.Length > 0 ? GameObject.Find(typed[0]) : null;
+			UIInput input = field != null ? field.GetComponent<UIInput>() : null;
 			if (input == null) Console.WriteLine("no active input named '" + (typed.Length > 0 ? typed[0] : "") + "'");
 			else
 			{
