@@ -289,6 +289,7 @@ public static class Scenes
 		message.ticketCountFormat = "{0} tickets";
 		SelectTicketCountButton count = Build.Button(root, "SelectTicketCountButton", typeof(SelectTicketCountButton)).GetComponent<SelectTicketCountButton>();
 		count.dragPanel = Build.Child(root, "TicketDragPanel", typeof(TicketDragPanel));
+		count.popupBox = tickets.GetComponent<TicketPopupBox>();
 		GameObject[] counts = new GameObject[12];
 		for (int i = 0; i < counts.Length; i++)
 		{
@@ -313,6 +314,7 @@ public static class Scenes
 		select.indigateBall = balls;
 		select._helper = ura;
 		select.buyButtonText = "Start";
+		select.bAllwaysEnableButton = true;	// boats cost nothing: the level lock alone decides the start
 		return Build.Prefab(root);
 	}
 
@@ -378,7 +380,7 @@ public static class Scenes
 		popup.uploadSuccessMessage = "Uploaded.";
 		popup.uploadFailMessage = "The upload failed.";
 		popup.kagiMessage = "{0} keys";
-		popup.kcalMessage = "{0} kcal";
+		popup.kcalMessage = "It takes {0} kcal.";
 		return Build.Prefab(root);
 	}
 
@@ -456,8 +458,8 @@ public static class Scenes
 	}
 
 	// a cook item panel <prefix>Panel (SelectCookPanel, or SelectDryItemPanel): items Cook_0.. on a centring grid (every
-	// stage's grid), the description box, the buy (and use) button, the count label and the page buttons; the last item,
-	// SAIMINKAKE, is secret
+	// stage's grid), the description box, the buy button (ItemBuyButton; the cook panel's use mark too), the count label
+	// and the page buttons; SAIMINKAKE is secret in the shop
 	static GameObject ItemPanel(GameObject parent, string prefix, Type selectPanel, params CookItem.COOKITEM[] items)
 	{
 		GameObject root = Build.Child(parent, prefix + "Panel", typeof(CookPanel), selectPanel);
@@ -470,7 +472,7 @@ public static class Scenes
 			item.cookIndex = items[i];
 			item.name = items[i].ToString();
 			item.desc = "about " + items[i];
-			item.coinCost = items[i] == CookItem.COOKITEM.SAIMINKAKE ? 999999 : 100 * (int)items[i];
+			item.coinCost = items[i] == CookItem.COOKITEM.SAIMINKAKE && selectPanel == typeof(SelectDryItemPanel) ? 999999 : 100 * (int)items[i];
 			item.itemCount = 8 - (int)items[i];
 		}
 		root.GetComponent<CookPanel>().stageUiGrid = Array.ConvertAll(Enum.GetNames(typeof(BoatItem.BOAT_ITEM)), n => grid);
@@ -479,15 +481,17 @@ public static class Scenes
 		select.descBox = Build.Child<ItemDescChanger>(root, "DescBox");
 		foreach (string label in new[] { "name", "desc", "coinLabel", "countLabel" }) Build.Label(select.descBox.gameObject, label);
 		select.descBox.secretText = "???";
+		select.descBox.bCountShow = select is SelectCookPanel;	// the shop's description shows no pack count
 		select.indigateBall = Build.Child<IndigateBall>(root, "IndigateBall");
 		select.indigateBall.ballPrefab = Ball();
-		select._executeButton = Build.Button(root, prefix + "BuyButton").GetComponent<UIButton>();
-		Build.Label(select._executeButton.gameObject, "Label");
+		GameObject buy = Build.Button(root, prefix + "BuyButton", typeof(ItemBuyButton));
+		buy.GetComponent<ItemBuyButton>().selectPanel = select;
+		select._executeButton = buy.GetComponent<UIButton>();
+		Build.Label(buy, "Label");
 		if (select is SelectCookPanel)
 		{
-			GameObject use = ((SelectCookPanel)select).buttonObject = Build.Button(root, prefix + "UseButton");
-			Build.Child(use, "Background", typeof(UISprite));
-			Build.Label(use, "Label", "Use");
+			((SelectCookPanel)select).buttonObject = buy;
+			Build.Child(buy, "Background", typeof(UISprite));
 		}
 		ItemCountLabel count = Build.Child<ItemCountLabel>(root, "ItemCountLabel", typeof(UILabel));
 		count.cookpanel = root.GetComponent<CookPanel>();

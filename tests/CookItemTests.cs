@@ -23,8 +23,8 @@ public class CookItemTests : GameTest
 		Assert.Equal("about HORUMON_A", Text("CookPanel/DescBox/desc"));
 		Assert.Equal("[ff0000]100[3a3e39] kcal", Text("CookPanel/DescBox/coinLabel"));
 		Assert.Equal("7count", Text("CookPanel/DescBox/countLabel"));
-		Assert.Equal("00.btn copy", Sprite("CookUseButton/Background"));
-		Assert.True(GameObject.Find("CookUseButton/Label"));
+		Assert.Equal("00.btn copy", Sprite("CookBuyButton/Background"));
+		Assert.True(GameObject.Find("CookBuyButton/Label"));
 		Assert.Equal("x0", Text("CookPanel/ItemCountLabel"));
 		Assert.Equal("item_count_bk", Sprite("CookPanel/CountBackground"));
 
@@ -32,15 +32,50 @@ public class CookItemTests : GameTest
 		Click("CookRightButton");
 		Host.Run(0.3f);
 		Assert.Equal("MIZU_NOMASERU", Text("CookPanel/DescBox/name"));
-		Assert.Equal("btn_using", Sprite("CookUseButton/Background"));
-		Assert.False(GameObject.Find("CookUseButton/Label"));
+		Assert.Equal("btn_using", Sprite("CookBuyButton/Background"));
+		Assert.False(GameObject.Find("CookBuyButton/Label"));
 		Assert.Equal("x3", Text("CookPanel/ItemCountLabel"));
 		Assert.Equal("item_count_grn", Sprite("CookPanel/CountBackground"));
 
 		Assert.True(UICamera.Swipe(GameObject.Find("Cook_1"), new Vector2(-1000, 0)));	// five items on, the last
 		Host.Run(0.3f);
 		Assert.Equal("SAIMINKAKE", Text("CookPanel/DescBox/name"));
-		Assert.Equal("???", Text("CookPanel/DescBox/coinLabel"));
+		Assert.Equal("[ff0000]700[3a3e39] kcal", Text("CookPanel/DescBox/coinLabel"));
+	}
+
+	[Fact]
+	public void BuyButtonBuysTheCentredItemForItsCostOrShowsTheCost()
+	{
+		StartMainScene();
+		Click("HelpCloseButton");
+		DataManager.Instance.AddCoin(150);
+		Click("CookRightButton");
+		Host.Run(0.3f);
+		Click("CookBuyButton");
+		Host.Step();
+		Assert.Equal("It takes 200 kcal.", Text("MessageLabel"));
+		Assert.Equal(150, DataManager.Instance.GetUserCoin());
+		Assert.Equal(0, DataManager.Instance.GetItemCount(CookItem.COOKITEM.MIZU_NOMASERU));
+		Click("OkButton");
+
+		Click("CookLeftButton");
+		Host.Run(0.3f);
+		Click("CookBuyButton");
+		Assert.Equal(50, DataManager.Instance.GetUserCoin());
+		Assert.Equal("btn_using", Sprite("CookBuyButton/Background"));
+		Host.Run(0.2f);
+		Assert.Equal("x7", Text("CookPanel/ItemCountLabel"));
+		Assert.Equal("item_count_grn", Sprite("CookPanel/CountBackground"));
+		Click("CookBuyButton");	// still in use: not bought again
+		Assert.Equal(50, DataManager.Instance.GetUserCoin());
+
+		DataManager.Instance.AddTicket(1);
+		Click("ShopButton");
+		Host.Run(0.5f);
+		Click("YamiStartButton");
+		Host.Step();
+		Assert.Equal("7", Text("Equip_0/CountLabel"));
+		Assert.Equal("0", Text("Equip_1/CountLabel"));
 	}
 
 	[Fact]
@@ -59,6 +94,10 @@ public class CookItemTests : GameTest
 		Host.Run(0.2f);
 		Assert.Equal("x1", Text("DryItemPanel/ItemCountLabel"));
 		Assert.Equal("item_count_red", Sprite("DryItemPanel/CountBackground"));
+		Assert.True(UICamera.Swipe(GameObject.Find("Cook_0"), new Vector2(-700, 0)));
+		Host.Run(0.3f);
+		Assert.Equal("SAIMINKAKE", Text("DryItemPanel/DescBox/name"));
+		Assert.Equal("???", Text("DryItemPanel/DescBox/coinLabel"));	// secret in the shop
 		Click("ShopCloseButton");
 		Assert.Null(GameObject.Find("ShopPanel"));
 	}

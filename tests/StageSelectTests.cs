@@ -52,6 +52,7 @@ public class StageSelectTests : GameTest
 		OpenStageSelect();
 		Assert.Equal("Stage 1", Text("name"));
 		Assert.Equal(1, LitBall());
+		Assert.False(UICamera.Click(GameObject.Find("YamiStartButton")));	// level-locked: not started
 	}
 
 	[Fact]

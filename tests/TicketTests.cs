@@ -81,21 +81,25 @@ public class TicketTests : GameTest
 	}
 
 	[Fact]
-	public void TicketCountChooserShowsAnItemPerTicketAndTakesTheClickedCount()
+	public void TicketCountChooserShowsAnItemPerTicketAndStartsWithTheClickedCount()
 	{
 		StartMainScene();
 		Click("HelpCloseButton");
-		DataManager.Instance.AddTicket(2);
+		DataManager.Instance.AddTicket(5);
 		Click("ShopButton");
 		Host.Run(0.2f);
 		Assert.Null(GameObject.Find("TicketDragPanel"));
 
 		Click("SelectTicketCountButton");
-		Assert.NotNull(GameObject.Find("TicketCount_2"));
-		Assert.Null(GameObject.Find("TicketCount_3"));
-		Click("TicketCount_2");
-		Assert.Equal(2, Find<SelectTicketCountButton>("SelectTicketCountButton").GetCount());
+		Assert.NotNull(GameObject.Find("TicketCount_5"));
+		Assert.Null(GameObject.Find("TicketCount_6"));
+		Click("TicketCount_3");
+		Assert.Equal("3 count", Find<UILabel>("TicketPopupBox/Label").text);
 		Click("SelectTicketCountButton");
 		Assert.Null(GameObject.Find("TicketDragPanel"));
+		Click("YamiStartButton");
+		Host.Run(0.3f);
+		Assert.Equal(3, System.Array.FindAll(Object.FindObjectsOfType(typeof(EiObject)), e => ((EiObject)e).bRareEi).Length);
+		Assert.Equal(2, DataManager.Instance.GetTicketCount());
 	}
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class SelectTicketCountButton : MonoBehaviour {
     public GameObject dragPanel;
+    public TicketPopupBox popupBox;
     
     int selectCount;
 
@@ -31,6 +32,7 @@ public class SelectTicketCountButton : MonoBehaviour {
     public void SetCount(int count)
     {
         selectCount = count;
+        popupBox.GetComponent<UIPopupList>().selection = string.Format(popupBox.countFormat, count);
     }
 
     public int GetCount()
