@@ -314,7 +314,6 @@ public static class Scenes
 		select.indigateBall = balls;
 		select._helper = ura;
 		select.buyButtonText = "Start";
-		select.bAllwaysEnableButton = true;	// boats cost nothing: the level lock alone decides the start
 		return Build.Prefab(root);
 	}
 

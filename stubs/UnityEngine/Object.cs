@@ -222,6 +222,11 @@ namespace UnityEngine
 			co.MoveNext();
 			return co;
 		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine co in coroutines) co.done = true;
+		}
 	}
 
 	public class YieldInstruction { }

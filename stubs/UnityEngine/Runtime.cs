@@ -288,7 +288,7 @@ namespace UnityEngine
 
 	// A real HTTP GET. The setting redirectHost (the environment variable WWW_REDIRECT_HOST, e.g. 127.0.0.1:8080) sends
 	// every request to that host instead of the one in the URL.
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public static string redirectHost = Environment.GetEnvironmentVariable("WWW_REDIRECT_HOST");
@@ -299,6 +299,7 @@ namespace UnityEngine
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Dictionary<string, string> responseHeaders { get; private set; }
 		public bool isDone { get { return task.IsCompleted; } }
+		public void Dispose() { }
 
 		public WWW(string url)
 		{
@@ -332,7 +333,7 @@ namespace UnityEngine
 	}
 
 	// The device's stand-in: each call to Java is logged, and answers nothing.
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("AndroidJavaObject new " + className + Args(args)); }
@@ -341,6 +342,7 @@ namespace UnityEngine
 		public void CallStatic(string method, params object[] args) { Debug.Log("AndroidJavaClass " + className + "." + method + Args(args)); }
 		public T GetStatic<T>(string field) { Debug.Log("AndroidJavaClass " + className + "." + field); return Answer<T>(field); }
 		static T Answer<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default(T); }
+		public void Dispose() { Debug.Log("AndroidJavaObject dispose " + className); }
 		public override string ToString() { return className; }
 	}
 

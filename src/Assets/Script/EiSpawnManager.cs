@@ -431,12 +431,13 @@ public class EiSpawnManager : MonoBehaviour
 		float total = 0.0f;
 		foreach(EiAppearTable table in stageinfo.appearEi)
 		{
-			if(level >= table.AppearProbablityTable.Length)
+			int tableLevel = level;
+			if(tableLevel >= table.AppearProbablityTable.Length)
 			{
-				level = table.AppearProbablityTable.Length-1;
+				tableLevel = table.AppearProbablityTable.Length-1;
 			}
 			
-			total += table.AppearProbablityTable[level];
+			total += table.AppearProbablityTable[tableLevel];
 		}
 		
 		float target = Random.Range(0.0f, total);
@@ -445,12 +446,13 @@ public class EiSpawnManager : MonoBehaviour
 		float sum = 0.0f;
 		foreach(EiAppearTable table in stageinfo.appearEi)
 		{			
-			if(level >= table.AppearProbablityTable.Length)
+			int tableLevel = level;
+			if(tableLevel >= table.AppearProbablityTable.Length)
 			{
-				level = table.AppearProbablityTable.Length-1;
+				tableLevel = table.AppearProbablityTable.Length-1;
 			}
 			
-			sum += table.AppearProbablityTable[level];
+			sum += table.AppearProbablityTable[tableLevel];
 			if(target <= sum)
 			{
 				result = table.prefab;
@@ -492,6 +494,7 @@ public class EiSpawnManager : MonoBehaviour
 				if(eiPrefab == null)
 				{
 					Debug.Log(eiInfoList[curIndex].index);
+					curIndex++;
 					continue;
 				}
 				eiObject = GameObject.Instantiate(eiPrefab, pegPosition, Quaternion.identity) as GameObject;
@@ -534,7 +537,7 @@ public class EiSpawnManager : MonoBehaviour
 			Vector3 pegPosition	= eiPosition;
 			
 			GameObject pegObject	=	GameObject.Instantiate(PegPrefab, eiPosition, Quaternion.identity) as GameObject;
-			firstLineObjectList.Add(pegObject);
+			secondLineObjectList.Add(pegObject);
 			
 			GameObject eiObject = null;
 			if(eiInfoList[curIndex].bShow)
@@ -543,6 +546,7 @@ public class EiSpawnManager : MonoBehaviour
 				if(eiPrefab == null)
 				{
 					Debug.Log(eiInfoList[curIndex].index);
+					++curIndex;
 					continue;
 				}
 				eiObject = GameObject.Instantiate(eiPrefab, pegPosition, Quaternion.identity) as GameObject;
@@ -611,6 +615,9 @@ public class EiSpawnManager : MonoBehaviour
 		{
 			Destroy(ob);
 		}
+
+		firstLineObjectList.Clear();
+		secondLineObjectList.Clear();
 	}
 
 	public Vector3 GetRandomEiPosition()

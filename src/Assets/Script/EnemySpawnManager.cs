@@ -14,6 +14,7 @@ public class EnemySpawnManager : MonoBehaviour
 
 	List<GameObject>			enemyList;
 	float						curTime;
+	float						randomTime;
 
 	void Awake()
 	{
@@ -23,12 +24,12 @@ public class EnemySpawnManager : MonoBehaviour
 
 	void Start ()
 	{
+		randomTime	= Random.Range(10.0f, 30.0f);
 	}
 
 	void Update ()
 	{
 		float targetTime	= 0.0f;
-		float randomTime	= Random.Range(10.0f, 30.0f);
 		int stage			= (int)GameManager.Instance.GetStage();
 
 		if(curTime >= targetTime + randomTime + checkTime)
@@ -52,9 +53,9 @@ public class EnemySpawnManager : MonoBehaviour
 				if(random < probablity*100)
 				{
 					CreateEnemy();
-					
-					curTime = 0.0f;
 				}
+				curTime = 0.0f;
+				randomTime	= Random.Range(10.0f, 30.0f);
 			}
 		}
 		curTime += Time.deltaTime;

@@ -42,6 +42,7 @@ public class ExpManager : MonoBehaviour
 		if(curLevel >= expTable.Length)
 		{
 			_expLabel.text = string.Format("MAX");
+			DataManager.Instance.SetLevel(curLevel);
 			return;
 		}
 		else
@@ -74,8 +75,11 @@ public class ExpManager : MonoBehaviour
 
 		if(expTable[curLevel] < DataManager.Instance.GetUserExp())
 		{			
-			curExp = DataManager.Instance.GetUserExp()-expTable[curLevel];
-			curLevel ++;
+			while(curLevel < expTable.Length && expTable[curLevel] < DataManager.Instance.GetUserExp())
+			{
+				curExp = DataManager.Instance.GetUserExp()-expTable[curLevel];
+				curLevel ++;
+			}
 
 			if(GameManager.Instance.GetUiPanelManager().IsPopupLevelPanel())
 			{

@@ -784,8 +784,9 @@ public class EiObject : MonoBehaviour {
 			rotationAngle = -1.0f;
 		}
 		
-		eiDropDirection.x = Mathf.Cos( rotationAngle ) * eiDropDirection.x + Mathf.Sin( rotationAngle) * eiDropDirection.y;
-		eiDropDirection.y = Mathf.Asin( rotationAngle ) * eiDropDirection.x + Mathf.Cos( rotationAngle ) * eiDropDirection.y;
+		float dropX = eiDropDirection.x;
+		eiDropDirection.x = Mathf.Cos( rotationAngle ) * dropX + Mathf.Sin( rotationAngle) * eiDropDirection.y;
+		eiDropDirection.y = -Mathf.Sin( rotationAngle ) * dropX + Mathf.Cos( rotationAngle ) * eiDropDirection.y;
 		eiDropDirection.z = 0;
 		eiDropDirection.Normalize();
 		

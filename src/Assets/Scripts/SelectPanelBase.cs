@@ -29,7 +29,7 @@ public class SelectPanelBase : MonoBehaviour {
 
             if (!bAllwaysEnableButton)
             {
-                if (centerItem.GetComponent<BaseItem>().coinCost <= DataManager.Instance.GetUserCoin())
+                if (centerItem.GetComponent<BaseItem>().coinCost <= DataManager.Instance.GetUserCoin() && centerItem.GetComponent<BaseItem>().levelLock <= GameManager.Instance.GetExpManager().GetLevel())
                 {
                     _executeButton.isEnabled = true;
                 }

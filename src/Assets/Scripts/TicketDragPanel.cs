@@ -23,7 +23,7 @@ public class TicketDragPanel : MonoBehaviour {
             item.SetActive(false);
         }
 
-        for (int i = 0; i < ticketCount; i++)
+        for (int i = 0; i < ticketCount && i < itemList.Length; i++)
         {
             itemList[i].SetActive(true);
         }

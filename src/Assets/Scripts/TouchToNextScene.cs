@@ -19,6 +19,9 @@ public class TouchToNextScene : MonoBehaviour {
             gameFeat.CallStatic("setPopupProbability", 1); // Probability setting
 
             gameFeat.CallStatic("loadPopupAd", activtyObj, "Main Camera");
+            activtyObj.Dispose();
+            playerClass.Dispose();
+            gameFeat.Dispose();
 
             Debug.Log("gamefeat popup");
         }

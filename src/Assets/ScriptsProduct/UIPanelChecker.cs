@@ -44,6 +44,7 @@ public class UIPanelChecker : MonoBehaviour {
         
         collectPanel.SetActive(false);
         itemPanel.SetActive(false);
+        GetEiPanel.SetActive(false);
         cookPanel.SetActive(false);
         missionPanel.SetActive(false);
         ticketPanel.SetActive(false);

@@ -372,7 +372,7 @@ public class StatisticsManager : MonoBehaviour
 		CheckDailyPlay ();
 
 		if (GameManager.Instance.IsVerifycationTimeSync ()) {
-			if (DateTime.UtcNow.ToLocalTime ().Day != dailyRewardDay) {
+			if ((int)(DateTime.UtcNow.ToLocalTime ().Date.Ticks / TimeSpan.TicksPerDay) != dailyRewardDay) {
 				return true;
 			}
 		}
@@ -416,7 +416,7 @@ public class StatisticsManager : MonoBehaviour
 
 			if (bDailyPlay) {
 				bool _continue = false;
-				if (gapDay == 1) {
+				if (gapDay == 1 && elapsedTimeSpan.TotalDays < 2) {
 					_continue = true;
 				} else if (gapDay >= 3 && elapsedTimeSpan.TotalDays < 2) {
 					_continue = true;	
@@ -453,7 +453,7 @@ public class StatisticsManager : MonoBehaviour
 	public void DailyPlayFlagOff ()
 	{
 		bDailyPlay = false;
-		dailyRewardDay = DateTime.UtcNow.ToLocalTime ().Day;
+		dailyRewardDay = (int)(DateTime.UtcNow.ToLocalTime ().Date.Ticks / TimeSpan.TicksPerDay);
 		ES2.Save (dailyRewardDay, MakeFileTag ("daily_reward_day"));
 	}
 

@@ -83,6 +83,7 @@ public class PopupMessagePanel : MonoBehaviour {
 		_autoMessageLabel.text = message;
 		_titleLabel.text = title;
 		curTime = 0.0f;
+		bAutoClose = false;
 		transform.localPosition = new Vector3(0.0f, 30.0f, -450);
 		switch( type )
 		{
@@ -138,6 +139,7 @@ public class PopupMessagePanel : MonoBehaviour {
 		}
 		_titleLabel.text = systemTitle;
 		curTime = 0.0f;
+		bAutoClose = false;
 		transform.localPosition = new Vector3(0.0f, 30.0f, -450);
 		okButton.SetActive(true);
 		callbackFunc = _func;
@@ -154,6 +156,7 @@ public class PopupMessagePanel : MonoBehaviour {
 		_titleLabel.text = buyTitle;
 		
 		curTime = 0.0f;
+		bAutoClose = false;
 		transform.localPosition = new Vector3(0.0f, 30.0f, -450);
 		okButton.SetActive(true);
 		callbackFunc = null;
@@ -170,6 +173,7 @@ public class PopupMessagePanel : MonoBehaviour {
 		_titleLabel.text = buyTitle;
 		
 		curTime = 0.0f;
+		bAutoClose = false;
 		transform.localPosition = new Vector3(0.0f, 30.0f, -450);
 		okButton.SetActive(true);
 		callbackFunc = null;

@@ -23,10 +23,6 @@ public class UISpawnManager : MonoBehaviour {
 
     private void Start()
     {
-        if(bDebug == false)
-        {
-            return;
-        }
         uiList = new List<GameObject>();
         for(int i = 0; i < cacheCount; i++)
         {
@@ -35,6 +31,10 @@ public class UISpawnManager : MonoBehaviour {
             uiText.SetActive(false);
         }
 
+        if(bDebug == false)
+        {
+            return;
+        }
         FlowTextSpawn(string.Format("current continueDay Count : {0}",StatisticsManager.Instance.GetContinuePlayDayCount()));
         FlowTextSpawn(string.Format("max continueDay Count : {0}",StatisticsManager.Instance.GetMaxCountinuePlayDayCount()));
     }
@@ -51,6 +51,7 @@ public class UISpawnManager : MonoBehaviour {
             if(ob.activeSelf == false)
             {
                 FlowText flowText = ob.GetComponent<FlowText>();
+                flowText.Text       = text;
                 flowText.TextColor  = color;
                     flowText.SpawnAt(this.gameObject,pos,parentPanel.transform,false);
                     return;

@@ -31,6 +31,8 @@ public class wwwTime : MonoBehaviour
 			{
 				DateTime dt = new DateTime(1990, 1, 1);
 			
+				StopAllCoroutines();
+				mainWWW.Dispose();
 				callBackFunc(false, dt);
 				bRequest = false;
 			}
@@ -72,5 +74,6 @@ public class wwwTime : MonoBehaviour
 			callBackFunc(false, dt);
 			bRequest = false;
 		}
+		mainWWW.Dispose();
     }
 }

@@ -697,7 +697,7 @@ public class DataManager : MonoBehaviour
             }
         }
 
-        if (stageEiList.Count == collectCount)
+        if (stageEiList.Count != 0 && stageEiList.Count == collectCount)
             return true;
 
         return false;

@@ -18,6 +18,9 @@ public class LevelUpCloseButton : MonoBehaviour {
         plugin.CallStatic("activateGF", activity, true, true, true);
         plugin.CallStatic("setPopupProbability", 1);
         plugin.CallStatic("loadPopupAd", activity, "Main Camera");
+        activity.Dispose();
+        playerClass.Dispose();
+        plugin.Dispose();
 
         Debug.Log("gamefeat popup");
         GameManager.Instance.bShowPopupAd = true;

@@ -13,6 +13,9 @@ public class MoreAppsButton : MonoBehaviour {
         AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
         plugin.CallStatic("showWall", activity);
+        activity.Dispose();
+        playerClass.Dispose();
+        plugin.Dispose();
         Debug.Log("moreapp click");
     }
 

@@ -31,6 +31,9 @@ public class NewArrowMark : MonoBehaviour {
             AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
             plugin.CallStatic("setPopupProbability", 1);
             plugin.CallStatic("loadPopupAd", activity, "Main Camera");
+            activity.Dispose();
+            playerClass.Dispose();
+            plugin.Dispose();
 
             Debug.Log("gamefeat popup");
         }
