@@ -19,12 +19,16 @@ public class ContinueTests : RoundTest
 		StartMainScene();
 		Assert.Equal(left, Shown());
 		Assert.Equal(3, Ei().Count);
+		EiSpawnManager spawn = GameManager.Instance.GetEiSpawnManager();
+		List<GameObject> pegs = Ei().Select(e => e.GetParentPeg()).ToList();
+		Assert.Equal(new[] { 1, 2, 2 }, pegs.Select(spawn.GetLineNumber));
 		Assert.All(Ei(), e => Assert.True(e.IsChangedEi()));
 		Assert.NotNull(GameObject.Find("Background_WEATHER_CLOUD(Clone)"));
 		Assert.Contains("CLOUD", Played("Environment"));
 		Assert.Equal("ui_shop", Find<UISprite>("Icon").spriteName);
 		foreach (Vector2 p in Places.Skip(1)) Pull(p);
 		Assert.NotNull(GameObject.Find("ResultPanel(Clone)"));
+		Assert.All(pegs, p => Assert.Equal(0, spawn.GetLineNumber(p)));	// the round's pegs are gone from the lines
 
 		Restart();
 		StartMainScene();

@@ -56,13 +56,17 @@ public class FlowTextTests : GameTest
 		Assert.Contains(lines[1], round);
 	}
 
+	// debug off: no debug lines, but a line placed with its own text and colour shows
 	[Fact]
-	public void DebugOffShowsNoLines()
+	public void DebugOffShowsNoDebugLinesButAPlacedLine()
 	{
 		StartMainScene(false);
 		StartRound();
 		Assert.Contains("total play count: 1", Host.log);
 		Assert.Empty(Shown());
+		Find<UISpawnManager>("UISpawnManager").FlowTextSpawn(Vector3.zero, "+10", Color.yellow);
+		Assert.Equal(new[] { "+10" }, Shown().Select(Text));
+		Assert.Equal(Color.yellow, Shown()[0].GetComponentInChildren<UILabel>().color);
 	}
 
 	[Fact]

@@ -78,6 +78,12 @@ public class PanelTests : GameTest
 		Host.Step();
 		Assert.True(ok == null);
 		Assert.Equal(new[] { true }, answers);
+
+		// an auto popup shown again as an OK popup waits for its button
+		PopupMessagePanel reused = Popup(PopupMessagePanel.POPUP_MESSAGE.NONE);
+		reused.PopupMessage(PopupMessagePanel.POPUP_MESSAGE.OK, "Title", "Hello");
+		Host.Run(4f);
+		Assert.True(reused != null);
 	}
 
 	[Fact]

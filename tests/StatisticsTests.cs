@@ -29,14 +29,15 @@ public class StatisticsTests : GameTest
 		}
 	}
 
-	// the last play's day written as the code saves it, then the game started
+	// the last play's day written as the code saves it, then the game started; the next day-number a month on is a gap
 	[Theory]
-	[InlineData(1, 3, 3)]
-	[InlineData(5, 0, 2)]
-	[InlineData(0, 2, 2)]
-	public void APlayOnTheNextDayCountsAsConsecutiveAndAGapResetsIt(int daysAgo, int continueDays, int maxDays)
+	[InlineData(0, 1, 3, 3)]
+	[InlineData(0, 5, 0, 2)]
+	[InlineData(0, 0, 2, 2)]
+	[InlineData(1, 1, 0, 2)]
+	public void APlayOnTheNextDayCountsAsConsecutiveAndAGapResetsIt(int monthsAgo, int daysAgo, int continueDays, int maxDays)
 	{
-		ES2.Save(DateTime.UtcNow.AddDays(-daysAgo).Ticks, "statistics.ei?tag=lastest_play_time");
+		ES2.Save(DateTime.UtcNow.AddMonths(-monthsAgo).AddDays(-daysAgo).Ticks, "statistics.ei?tag=lastest_play_time");
 		ES2.Save(2, "statistics.ei?tag=continue_play_day");
 		ES2.Save(2, "statistics.ei?tag=max_continue_play_day");
 		StartMainScene();

@@ -102,4 +102,17 @@ public class TicketTests : GameTest
 		Assert.Equal(3, System.Array.FindAll(Object.FindObjectsOfType(typeof(EiObject)), e => ((EiObject)e).bRareEi).Length);
 		Assert.Equal(2, DataManager.Instance.GetTicketCount());
 	}
+
+	// more tickets than the chooser's twelve items: it shows all twelve
+	[Fact]
+	public void TicketCountChooserShowsTwelveItemsForMoreTickets()
+	{
+		StartMainScene();
+		Click("HelpCloseButton");
+		DataManager.Instance.AddTicket(15);
+		Click("ShopButton");
+		Host.Run(0.2f);
+		Click("SelectTicketCountButton");
+		Assert.NotNull(GameObject.Find("TicketCount_12"));
+	}
 }
