@@ -372,7 +372,7 @@ public class StatisticsManager : MonoBehaviour
 		CheckDailyPlay ();
 
 		if (GameManager.Instance.IsVerifycationTimeSync ()) {
-			if ((int)(DateTime.UtcNow.ToLocalTime ().Date.Ticks / TimeSpan.TicksPerDay) != dailyRewardDay) {
+			if (TodayNumber () != dailyRewardDay) {
 				return true;
 			}
 		}
@@ -453,8 +453,14 @@ public class StatisticsManager : MonoBehaviour
 	public void DailyPlayFlagOff ()
 	{
 		bDailyPlay = false;
-		dailyRewardDay = (int)(DateTime.UtcNow.ToLocalTime ().Date.Ticks / TimeSpan.TicksPerDay);
+		dailyRewardDay = TodayNumber ();
 		ES2.Save (dailyRewardDay, MakeFileTag ("daily_reward_day"));
+	}
+
+	// 報酬日として保存・比較する今日（日付の通し日数）
+	int TodayNumber ()
+	{
+		return (int)(DateTime.UtcNow.ToLocalTime ().Date.Ticks / TimeSpan.TicksPerDay);
 	}
 
 	public int GetContinuePlayDayCount ()
