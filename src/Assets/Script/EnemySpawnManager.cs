@@ -29,10 +29,9 @@ public class EnemySpawnManager : MonoBehaviour
 
 	void Update ()
 	{
-		float targetTime	= 0.0f;
 		int stage			= (int)GameManager.Instance.GetStage();
 
-		if(curTime >= targetTime + randomTime + checkTime)
+		if(curTime >= randomTime + checkTime)
 		{
 			if(enemyList.Count >= stage+1+limitSpawnCount)
 			{

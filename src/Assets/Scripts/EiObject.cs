@@ -246,7 +246,7 @@ public class EiObject : MonoBehaviour {
 
 		eulerAnglesZ = transform.localEulerAngles.z;
 
-		targetEmotionTime = UnityEngine.Random.Range(0.5f, MAX_EMOTION_TIME);
+		targetEmotionTime = UnityEngine.Random.Range(MIN_EMOTION_TIME, MAX_EMOTION_TIME);
 
 		fallInBoxTargetTime = UnityEngine.Random.Range(MIN_FALLINBOX_TIME, MAX_FALLINBOX_TIME);
 	}
@@ -315,8 +315,6 @@ public class EiObject : MonoBehaviour {
 		myBone.Stop("breath");
 
 		effectTargetTime = UnityEngine.Random.Range(4.0f, 8.0f);
-		Color startColor = Color.white;
-		startColor.a = 0.0f;
 
 		// レア猫のブレスは止める
 		if( bRareEi )
@@ -472,9 +470,9 @@ public class EiObject : MonoBehaviour {
 			testEffect.GetComponent<BoneAnimation>().Play("flash");
 
 
-			int hoge = UnityEngine.Random.Range(0, 5);
+			int colorIndex = UnityEngine.Random.Range(0, 5);
 			
-			switch( hoge )
+			switch( colorIndex )
 			{
 			case 0:
 				testEffect.GetComponent<BoneAnimation>().SetMeshColor( Color.white );
@@ -510,8 +508,8 @@ public class EiObject : MonoBehaviour {
 
 		myBone["breath"].fps = originalBreathFps * (1.0f - timeElapseRate);
 
-		float magicValue = 0.100000024f * timeElapseRate;
-		float breathTime = 0.100000024f * timeElapseRate;
+		float ageingStretch = 0.100000024f * timeElapseRate;
+		float ageingShrink = 0.100000024f * timeElapseRate;
 
 		if(!bFadeout)
 		{
@@ -519,7 +517,7 @@ public class EiObject : MonoBehaviour {
 			addColor.a = timeElapseRate;
 			myBone.SetBoneColor("ageing", addColor, 1.0f);
 		}
-		eiObject.transform.localScale = new Vector3(original_child_ei_scale.x - breathTime, original_child_ei_scale.y + magicValue, original_child_ei_scale.z);
+		eiObject.transform.localScale = new Vector3(original_child_ei_scale.x - ageingShrink, original_child_ei_scale.y + ageingStretch, original_child_ei_scale.z);
 	}
 
 	protected void EmotionUpdate()
@@ -692,16 +690,14 @@ public class EiObject : MonoBehaviour {
 
 	protected void LookAtFallInBox()
 	{
-		float rateSpeed = PULL_EI_SPEED;
-		
 		// つまむ猫のリアクション
 		if(cur_scale_rate < MAX_PULL_EI_RATE)
 		{
-			cur_scale_rate += Time.deltaTime * rateSpeed;
+			cur_scale_rate += Time.deltaTime * PULL_EI_SPEED;
 		}
 		else
 		{
-			cur_scale_rate -= Time.deltaTime * rateSpeed;
+			cur_scale_rate -= Time.deltaTime * PULL_EI_SPEED;
 		}
 
 		Vector3 newScale = original_local_scale;
@@ -710,9 +706,7 @@ public class EiObject : MonoBehaviour {
 		transform.localScale = newScale;
 
 
-		Quaternion rotationValue;
-		rotationValue = new Quaternion();
-		rotationValue = Quaternion.LookRotation( eiManager.eiBoxPoint.transform.position - transform.position, Vector3.forward );
+		Quaternion rotationValue = Quaternion.LookRotation( eiManager.eiBoxPoint.transform.position - transform.position, Vector3.forward );
 		rotationValue.x = 0;
 		rotationValue.y = 0;
 		transform.rotation = Quaternion.Slerp( transform.rotation, rotationValue, Time.deltaTime * fallinBoxRotateSpeed );
@@ -795,7 +789,7 @@ public class EiObject : MonoBehaviour {
 		
 		transform.position += dropDirection * Time.deltaTime * DROP_SPEED;
 		
-		if(mainCamera.WorldToScreenPoint(transform.position).y < Screen.height * MIN_FALLINBOX_TIME)
+		if(mainCamera.WorldToScreenPoint(transform.position).y < Screen.height * 0.2f)
 		{
 			eiManager.ReleaseEi( gameObject );
 		}
@@ -856,10 +850,6 @@ public class EiObject : MonoBehaviour {
 		bFallInRouteOk = false;
 		fallInStopCurTime = 0.0f;
 
-		Vector3 targetPos = eiManager.eiBoxPoint.transform.position;
-		targetPos.z = transform.position.z;
-		float distance = ( targetPos - transform.position ).magnitude;
-
 		if(bAutoCollect)
 		{
 			fallInStopTargetTime = UnityEngine.Random.Range( MIN_FALLINBOX_TIME * 2.0f, MAX_FALLINBOX_TIME * 1.3f );
@@ -914,10 +904,6 @@ public class EiObject : MonoBehaviour {
 	protected void SetFallInBox()
 	{
 		fallInStopCurTime = 0.0f;
-		Vector3 targetPos = eiManager.eiBoxPoint.transform.position;
-		targetPos.z = transform.position.z;
-		float distance = ( targetPos - transform.position ).magnitude;
-
 		fallInStopTargetTime = 0.0f;
 		Vector3[] arrayPosition = new Vector3[2];
 		arrayPosition[0] = eiManager.eiBoxEntrancePoint.transform.position;
@@ -1018,7 +1004,7 @@ public class EiObject : MonoBehaviour {
 			// つまむ猫のリアクション
 			float rate = distance / (Screen.height * 0.1f);
 
-			if(!bPulldownSoundOnShot && rate >= MIN_FALLINBOX_TIME)
+			if(!bPulldownSoundOnShot && rate >= 0.2f)
 			{
 				bPulldownSoundOnShot = true;
 				GameManager.Instance.GetSoundManager().PlaySE(SoundManager.SE_SOUND_TYPE.SE_PULLDOWN);
@@ -1041,17 +1027,14 @@ public class EiObject : MonoBehaviour {
 				rate = MAX_PULL_EI_RATE * (1.0f - timeElapseRate);
 			}
 				
-			float rateSpeed = PULL_EI_SPEED;
-
-			
 			// つまむ猫のリアクション
 			if(rate > cur_scale_rate)
 			{
-				cur_scale_rate += Time.deltaTime * rateSpeed;
+				cur_scale_rate += Time.deltaTime * PULL_EI_SPEED;
 			}
 			else
 			{
-				cur_scale_rate -= Time.deltaTime * rateSpeed;
+				cur_scale_rate -= Time.deltaTime * PULL_EI_SPEED;
 			}
 
 			if(cur_scale_rate < 0)
@@ -1071,16 +1054,9 @@ public class EiObject : MonoBehaviour {
 		Debug.DrawLine( mainCamera.ScreenToWorldPoint( mousePoint ), transform.position);
 
 		// タッチしたところから猫に方向ベクトルを伸ばす
-		Quaternion rotationValue = Quaternion.identity;
-		
 		mousePoint.z = 0;
-		Vector3 localPosition = mainCamera.WorldToScreenPoint( transform.position );
-		localPosition.z = 0;
-		rotationValue.SetFromToRotation( mousePoint, localPosition );
 
-		Quaternion newValue;
-		newValue = new Quaternion();
-		newValue = Quaternion.LookRotation( mainCamera.ScreenToWorldPoint(mousePoint) - transform.position, Vector3.forward );
+		Quaternion newValue = Quaternion.LookRotation( mainCamera.ScreenToWorldPoint(mousePoint) - transform.position, Vector3.forward );
 		newValue.x = 0;
 		newValue.y = 0;
 		transform.rotation = newValue;

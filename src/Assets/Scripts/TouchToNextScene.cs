@@ -14,12 +14,12 @@ public class TouchToNextScene : MonoBehaviour {
         {
             AndroidJavaClass gameFeat = new AndroidJavaClass("jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin");
             AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activtyObj = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
-            gameFeat.CallStatic("activateGF", activtyObj, true, true, true);
+            AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
+            gameFeat.CallStatic("activateGF", activity, true, true, true);
             gameFeat.CallStatic("setPopupProbability", 1); // Probability setting
 
-            gameFeat.CallStatic("loadPopupAd", activtyObj, "Main Camera");
-            activtyObj.Dispose();
+            gameFeat.CallStatic("loadPopupAd", activity, "Main Camera");
+            activity.Dispose();
             playerClass.Dispose();
             gameFeat.Dispose();
 

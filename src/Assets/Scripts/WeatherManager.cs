@@ -53,8 +53,7 @@ public class WeatherManager : MonoBehaviour
 			Debug.LogError("error");
 		}
 		
-		float total = 0.0f;
-		total = weatherTableByStage[stage].fine  + weatherTableByStage[stage].cloud + weatherTableByStage[stage].rain + weatherTableByStage[stage].thunder;
+		float total = weatherTableByStage[stage].fine  + weatherTableByStage[stage].cloud + weatherTableByStage[stage].rain + weatherTableByStage[stage].thunder;
 		float [] weatherInfo = new float[(int)WEATHER.WEATHER_MAX]; 
 		weatherInfo[0] = weatherTableByStage[stage].fine;
 		weatherInfo[1] = weatherTableByStage[stage].cloud;

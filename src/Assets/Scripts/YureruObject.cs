@@ -10,7 +10,7 @@ public class YureruObject : MonoBehaviour
 	public float max_gradient_speed = 6.0f;
 	public float yureru_max_angle = 60.0f;
 	
-	const float plus_minus = 0.05235988f*1.0f;
+	const float plus_minus = 0.05235988f;
 	
 	enum GRADIENT_DIR
 	{

@@ -67,9 +67,7 @@ public class TicketPopupBox : MonoBehaviour {
         _popupList.selection = string.Format(countFormat, 1);
         for (int i = 0; i < maxCount; i++)
         {
-            
-            string pushName = string.Format(countFormat, i + 1);
-            _popupList.items.Add(pushName);
+            _popupList.items.Add(string.Format(countFormat, i + 1));
         }
     }
 }

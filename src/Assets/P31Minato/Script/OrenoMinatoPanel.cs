@@ -119,9 +119,8 @@ public class OrenoMinatoPanel : MonoBehaviour
 	
 	public bool IsNewObject()
 	{
-		int tempTargetGrade;
 		int point = MissionManager.Instance.GetMissionPoint();
-		tempTargetGrade = -1;
+		int tempTargetGrade = -1;
 		for( int i = minatoGradeTable.Length -1; i >= 0; i-- )
 		{
 			if( minatoGradeTable[i].requirePoint * 10 <= point )

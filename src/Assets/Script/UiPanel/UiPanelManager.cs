@@ -101,7 +101,7 @@ public class UiPanelManager : MonoBehaviour {
 
     public GameObject LoadPrefab(UI_PANEL type)
     {
-        float panelRat = (float)Screen.width / (float)Screen.height;
+        float panelRat = (float)Screen.width / Screen.height;
         panelRat = (float)decimal.Round((decimal)panelRat, 2);
 
         bool panelType = false;

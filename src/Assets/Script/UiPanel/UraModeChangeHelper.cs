@@ -82,7 +82,7 @@ public class UraModeChangeHelper : MonoBehaviour {
         anim.Play("RotateY");
     }
 
-    private void ChangeTextColor( bool _bDakr )
+    private void ChangeTextColor( bool _bDark )
     {
     }
 

@@ -29,8 +29,7 @@ public class YamiStartButton : MonoBehaviour {
 
         Debug.Log("click");
 
-        int count = 0;
-        count = int.Parse(_popupList.selection.Substring(0, 2));
+        int count = int.Parse(_popupList.selection.Substring(0, 2));
 
         if (count <= DataManager.Instance.GetTicketCount() )
         {

@@ -28,10 +28,7 @@ public class ZukanDetailPanel : MonoBehaviour {
         {
             centerObject = _center.centeredObject;
 
-            string name = centerObject.name.Substring(5);
-            int selectPage = int.Parse(name);
-
-            currentIndexPage = selectPage;
+            currentIndexPage = int.Parse(centerObject.name.Substring(5));
 
             DataManager.Instance.ReadNewCollectEi(centerObject.GetComponent<EiDetailItem>().GetEiIndex());
         }

@@ -33,11 +33,11 @@ public class HelpPopupPanel : MonoBehaviour {
 
         if (direction)
         {
-            _dragpanel.MoveRelative(Vector3.left * _grid.cellWidth * (float)(pagenumber - currentPage));
+            _dragpanel.MoveRelative(Vector3.left * _grid.cellWidth * (pagenumber - currentPage));
         }
         else
         {
-            _dragpanel.MoveRelative(Vector3.right * _grid.cellWidth * (float)(currentPage - pagenumber));
+            _dragpanel.MoveRelative(Vector3.right * _grid.cellWidth * (currentPage - pagenumber));
         }
         currentPage = pagenumber;
         gameObject.SetActive(true);

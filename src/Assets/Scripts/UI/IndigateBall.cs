@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class IndigateBall : MonoBehaviour {
 
     public GameObject ballPrefab;
-    private const float indigamteWidth = 15.0f;
+    private const float indigateWidth = 15.0f;
     private List<GameObject> indigateBallList;
     private int currentIndex;
 
@@ -28,11 +28,11 @@ public class IndigateBall : MonoBehaviour {
         }
         indigateBallList.Clear();
 
-        float maxWidth = indigamteWidth * maxItemCount;
+        float maxWidth = indigateWidth * maxItemCount;
         float borderWidth = maxWidth * 0.5f;
         for (int i = 0; i < maxItemCount; i++)
         {
-            Vector3 vec = new Vector3(indigamteWidth * i - borderWidth, 0.0f, 0.0f);
+            Vector3 vec = new Vector3(indigateWidth * i - borderWidth, 0.0f, 0.0f);
             GameObject instance = Instantiate(ballPrefab, vec, Quaternion.identity) as GameObject;
             instance.transform.parent = transform;
             instance.GetComponent<UISprite>().MakePixelPerfect();

@@ -26,7 +26,7 @@ public class ItemCountLabel : MonoBehaviour {
         }
 	}
 
-    public void PritCount(int _count)
+    public void PrintCount(int _count)
     {
         _label.text = string.Format(countFormat,_count);
         if (_count >= 3)
@@ -50,6 +50,6 @@ public class ItemCountLabel : MonoBehaviour {
             return;
         }
         int count = DataManager.Instance.GetItemCount(cookpanel.GetCurrentStageUiGrid().GetComponent<UICenterOnChild>().centeredObject.GetComponent<CookItem>().cookIndex);
-        PritCount(count);
+        PrintCount(count);
     }
 }

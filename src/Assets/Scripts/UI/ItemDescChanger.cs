@@ -20,7 +20,7 @@ public class ItemDescChanger : MonoBehaviour {
         _nameLabel = transform.FindChild("name").GetComponent<UILabel>();
         _descLabel = transform.FindChild("desc").GetComponent<UILabel>();
         _coinLabel = transform.FindChild("coinLabel").GetComponent<UILabel>();
-        if (transform.transform.FindChild("countLabel") != null)
+        if (transform.FindChild("countLabel") != null)
         {
             _countLabel = transform.FindChild("countLabel").GetComponent<UILabel>();
         }

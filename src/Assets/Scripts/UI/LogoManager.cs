@@ -47,7 +47,7 @@ public class LogoManager : MonoBehaviour {
         {
             if (bShow)
             {
-                pelritiaLogo.alpha = pelritiaLogo.alpha += Time.deltaTime * 0.6f;
+                pelritiaLogo.alpha += Time.deltaTime * 0.6f;
                 if (pelritiaLogo.alpha > 1.0f)
                 {
                     pelritiaLogo.alpha = 1.0f;
@@ -64,7 +64,7 @@ public class LogoManager : MonoBehaviour {
             }
             else
             {
-                pelritiaLogo.alpha = pelritiaLogo.alpha -= Time.deltaTime;
+                pelritiaLogo.alpha -= Time.deltaTime;
                 if (pelritiaLogo.alpha < 0.0f)
                 {
                     pelritiaLogo.alpha = 0.0f;

@@ -18,8 +18,7 @@ public class MissionItem : MonoBehaviour {
 
     public void SetItem(string text, int point,bool bComplete,bool bNew)
     {
-        string comp = string.Format("{0}  ({1}pt)", text, point.ToString());
-        textLabel.text = comp;
+        textLabel.text = string.Format("{0}  ({1}pt)", text, point.ToString());
         if (!bComplete)
         {
             completeMark.gameObject.SetActive(false);

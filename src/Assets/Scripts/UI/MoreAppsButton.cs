@@ -24,7 +24,7 @@ public class MoreAppsButton : MonoBehaviour {
         Texture2D texture = new Texture2D(227, 68, TextureFormat.RGBA32, false);
         byte[] bytes = File.ReadAllBytes(imagePath);
         gameObject.transform.FindChild("Texture").gameObject.SetActive(true);
-        (texture as Texture2D).LoadImage(bytes);
-        (gameObject.transform.FindChild("Texture").GetComponent<UITexture>() as UITexture).mainTexture = texture;
+        texture.LoadImage(bytes);
+        gameObject.transform.FindChild("Texture").GetComponent<UITexture>().mainTexture = texture;
     }
 }

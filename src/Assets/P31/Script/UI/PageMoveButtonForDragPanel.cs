@@ -61,7 +61,7 @@ public class PageMoveButtonForDragPanel : MonoBehaviour {
 			_center.Recenter();
 		}
 		
-		int i = _center.transform.childCount;
+		int pageCount = _center.transform.childCount;
 		
 		if( _center.centeredObject == null )
 		{
@@ -83,7 +83,7 @@ public class PageMoveButtonForDragPanel : MonoBehaviour {
 				transform.GetChild(0).gameObject.SetActive(true);
 			}
 		}
-		else if( int.Parse(_center.centeredObject.name.Substring(5) ) == i -1 )
+		else if( int.Parse(_center.centeredObject.name.Substring(5) ) == pageCount -1 )
 		{
 			if( _direction == DIRECTION.RIGHT )
 			{

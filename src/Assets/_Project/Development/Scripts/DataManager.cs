@@ -55,7 +55,7 @@ public class DataManager : MonoBehaviour
     private float curTime = 0.0f;
     private GameObject collectNewIcon;
     private DateTime lastKadaiGradeTime;
-    private int minateLatelyClickLevel = -1;
+    private int minatoClickLevel = -1;
 
     public string MakeFileTag(string _tag)
     {
@@ -118,7 +118,7 @@ public class DataManager : MonoBehaviour
         ES2.Save(itemCountArray, MakeFileTag_Backup("item_equip_infomation"));
         ES2.Save(accumulateItemCountArray, MakeFileTag_Backup("accumulate_item_count"));
         ES2.Save(_ticket_count, MakeFileTag_Backup("yami_ticket_count"));
-        ES2.Save(minateLatelyClickLevel, MakeFileTag_Backup("oreno_minato_click_level"));
+        ES2.Save(minatoClickLevel, MakeFileTag_Backup("oreno_minato_click_level"));
         ES2.Save(stage_select_history, MakeFileTag_Backup("stage_select_history"));
         ES2.Save(userLevel, MakeFileTag_Backup("user_level"));
         ES2.Save(bUpdateBonus201, MakeFileTag_Backup("update_bonus_201"));
@@ -445,11 +445,11 @@ public class DataManager : MonoBehaviour
 
         if (ES2.Exists(MakeFileTag("oreno_minato_click_level")))
         {
-            minateLatelyClickLevel = ES2.Load<int>(MakeFileTag("oreno_minato_click_level"));
+            minatoClickLevel = ES2.Load<int>(MakeFileTag("oreno_minato_click_level"));
         }
         else if (ES2.Exists(MakeFileTag_Backup("oreno_minato_click_level")))
         {
-            minateLatelyClickLevel = ES2.Load<int>(MakeFileTag_Backup("oreno_minato_click_level"));
+            minatoClickLevel = ES2.Load<int>(MakeFileTag_Backup("oreno_minato_click_level"));
         }
 
         if (ES2.Exists(MakeFileTag("stage_select_history")))
@@ -487,8 +487,7 @@ public class DataManager : MonoBehaviour
         if (ES2.Exists(MakeFileTag("latest_kadai_time")))//かだい最終日時
         {
             long ticks = ES2.Load<long>(MakeFileTag("latest_kadai_time"));          
-            DateTime diaryTimeOfLatest = new DateTime(ticks);
-            lastKadaiGradeTime = diaryTimeOfLatest.ToLocalTime();
+            lastKadaiGradeTime = new DateTime(ticks).ToLocalTime();
         }
         else
         {
@@ -543,13 +542,13 @@ public class DataManager : MonoBehaviour
 
     public void SetMinatoClickLevel(int curLevel)
     {
-        minateLatelyClickLevel = curLevel;
-        ES2.Save(minateLatelyClickLevel, MakeFileTag("oreno_minato_click_level"));
+        minatoClickLevel = curLevel;
+        ES2.Save(minatoClickLevel, MakeFileTag("oreno_minato_click_level"));
     }
 
     public int GetMinatoClickLevel()
     {
-        return minateLatelyClickLevel;
+        return minatoClickLevel;
     }
 
     public void AddTicket(int count)
@@ -657,7 +656,7 @@ public class DataManager : MonoBehaviour
         stageItemList.Clear();
         switch (_stage)
         {
-            case 0:
+            case BoatItem.BOAT_ITEM.STAGE_0:
                 stageItemList.Add(CookItem.COOKITEM.HORUMON_A);
                 stageItemList.Add(CookItem.COOKITEM.MIZU_NOMASERU);
                 stageItemList.Add(CookItem.COOKITEM.NADENADESURU);
