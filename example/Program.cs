@@ -55,23 +55,23 @@ public static class Program
 	static float Apply(string line)
 	{
 		Console.WriteLine("> " + line);
-		string[] w = line.Split(new[] { ' ' }, 2);
-		float[] n = Array.ConvertAll(w.Length > 1 ? w[1].Split(' ') : new string[0], s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN);
-		switch (w[0])
+		string[] words = line.Split(new[] { ' ' }, 2);
+		float[] numbers = Array.ConvertAll(words.Length > 1 ? words[1].Split(' ') : new string[0], s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN);
+		switch (words[0])
 		{
 		case "click":
-			GameObject go = w.Length > 1 ? GameObject.Find(w[1]) : null;
-			if (go == null) Console.WriteLine("no active object named '" + (w.Length > 1 ? w[1] : "") + "'");
-			else if (!UICamera.Click(go)) Console.WriteLine(w[1] + " takes no click (its collider is off)");
+			GameObject go = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			if (go == null) Console.WriteLine("no active object named '" + (words.Length > 1 ? words[1] : "") + "'");
+			else if (!UICamera.Click(go)) Console.WriteLine(words[1] + " takes no click (its collider is off)");
 			return 0;
 		case "swipe":
-			int cut = w.Length > 1 ? w[1].LastIndexOf(' ') : -1;
-			string held = cut < 0 ? "" : w[1].Substring(0, cut);
-			if (cut < 0 || float.IsNaN(n[n.Length - 1])) Console.WriteLine("swipe <name> <dx>");
-			else if (!UICamera.Swipe(GameObject.Find(held), new Vector2(n[n.Length - 1], 0))) Console.WriteLine("no active draggable panel holds '" + held + "'");
+			int cut = words.Length > 1 ? words[1].LastIndexOf(' ') : -1;
+			string held = cut < 0 ? "" : words[1].Substring(0, cut);
+			if (cut < 0 || float.IsNaN(numbers[numbers.Length - 1])) Console.WriteLine("swipe <name> <dx>");
+			else if (!UICamera.Swipe(GameObject.Find(held), new Vector2(numbers[numbers.Length - 1], 0))) Console.WriteLine("no active draggable panel holds '" + held + "'");
 			return 0;
 		case "type":
-			string[] typed = w.Length > 1 ? w[1].Split(new[] { ' ' }, 2) : new string[0];
+			string[] typed = words.Length > 1 ? words[1].Split(new[] { ' ' }, 2) : new string[0];
 			GameObject field = typed.Length > 0 ? GameObject.Find(typed[0]) : null;
 			UIInput input = field != null ? field.GetComponent<UIInput>() : null;
 			if (input == null) Console.WriteLine("no active input named '" + (typed.Length > 0 ? typed[0] : "") + "'");
@@ -82,18 +82,18 @@ public static class Program
 			}
 			return 0;
 		case "touch":
-			if (n.Length == 2 && !float.IsNaN(n[0] + n[1])) Host.Move(n[0], n[1]);	// a press, or a move while pressed
+			if (numbers.Length == 2 && !float.IsNaN(numbers[0] + numbers[1])) Host.Move(numbers[0], numbers[1]);	// a press, or a move while pressed
 			else Console.WriteLine("touch <x> <y>");
 			return 0;
 		case "release":
 			Host.Release();
 			return 0;
 		case "tilt":
-			if (n.Length == 1 && !float.IsNaN(n[0])) Host.Tilt(n[0]);
+			if (numbers.Length == 1 && !float.IsNaN(numbers[0])) Host.Tilt(numbers[0]);
 			else Console.WriteLine("tilt <x>");
 			return 0;
 		case "wait":
-			if (n.Length == 1 && !float.IsNaN(n[0])) return n[0];
+			if (numbers.Length == 1 && !float.IsNaN(numbers[0])) return numbers[0];
 			Console.WriteLine("wait <seconds>");
 			return 0;
 		case "print":

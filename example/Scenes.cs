@@ -534,7 +534,7 @@ public static class Scenes
 		item.completeMark.gameObject.SetActive(false);
 		panel.missionPrefabs = Build.Prefab(item.gameObject);
 		panel.missionList = new MissionData[42];
-		for (int i = 0; i < 42; i++) panel.missionList[i] = new MissionData { missionText = "Mission " + i };
+		for (int i = 0; i < panel.missionList.Length; i++) panel.missionList[i] = new MissionData { missionText = "Mission " + i };
 		MissionCheckboxButton all = Tab(root, "AllButton", MissionPanel.FILTER_TYPE.ALL);
 		MissionCheckboxButton complete = Tab(root, "CompleteButton", MissionPanel.FILTER_TYPE.COMPLETE);
 		MissionCheckboxButton none = Tab(root, "NoneCompleteButton", MissionPanel.FILTER_TYPE.NONE_COMPLETE);
@@ -593,7 +593,7 @@ public static class Scenes
 		panel.pageGrid.cellWidth = 640f;
 		ZukanPageObject page = Build.Root("ZukanPage", typeof(ZukanPageObject)).GetComponent<ZukanPageObject>();
 		page.childItemList = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < page.childItemList.Length; i++)
 		{
 			CollectItemUI item = Build.Button(page.gameObject, "Ei " + i, typeof(CollectItemUI)).GetComponent<CollectItemUI>();
 			item.uiTexture = Build.Child<UITexture>(item.gameObject, "EiTexture");
@@ -606,14 +606,14 @@ public static class Scenes
 		detail.dragPanel = Build.Child<UIDraggablePanel>(detail.gameObject, "DragPanel");
 		detail.uiGrid = Build.Child<UIGrid>(detail.dragPanel.gameObject, "Grid", typeof(UICenterOnChild));
 		detail.uiGrid.cellWidth = 640f;
-		EiDetailItem d = Build.Root("EiDetailItem", typeof(EiDetailItem)).GetComponent<EiDetailItem>();
-		d.uiTexture = Build.Child<UITexture>(d.gameObject, "EiTexture");
-		d.expLabel = Build.Label(d.gameObject, "Exp");
-		d.coinLabel = Build.Label(d.gameObject, "Coin");
-		d.countLabel = Build.Label(d.gameObject, "Count");
-		d.nameLabel = Build.Label(d.gameObject, "Name");
-		d.descLabel = Build.Label(d.gameObject, "Desc");
-		detail.detailPrefab = Build.Prefab(d.gameObject);
+		EiDetailItem detailItem = Build.Root("EiDetailItem", typeof(EiDetailItem)).GetComponent<EiDetailItem>();
+		detailItem.uiTexture = Build.Child<UITexture>(detailItem.gameObject, "EiTexture");
+		detailItem.expLabel = Build.Label(detailItem.gameObject, "Exp");
+		detailItem.coinLabel = Build.Label(detailItem.gameObject, "Coin");
+		detailItem.countLabel = Build.Label(detailItem.gameObject, "Count");
+		detailItem.nameLabel = Build.Label(detailItem.gameObject, "Name");
+		detailItem.descLabel = Build.Label(detailItem.gameObject, "Desc");
+		detail.detailPrefab = Build.Prefab(detailItem.gameObject);
 		Build.Button(root, "CollectCloseButton", typeof(CloseDestroyButton)).GetComponent<CloseDestroyButton>().parentPanel = root;
 		return Build.Prefab(root);
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: the cook items of the stage on the start panel, and the dry items of the shop while a round runs.
+// The cook items of the stage on the start panel, and the dry items of the shop while a round runs.
 public class CookItemTests : GameTest
 {
 	static string Text(string path)

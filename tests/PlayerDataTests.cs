@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 1: DataManager saves the player's data with ES2 and a new DataManager reads it back on the next start.
+// DataManager saves the player's data with ES2 and a new DataManager reads it back on the next start.
 public class PlayerDataTests : GameTest
 {
 	[Fact]

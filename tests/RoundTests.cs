@@ -8,15 +8,15 @@ using Xunit;
 public abstract class RoundTest : GameTest
 {
 	// the main scene, the first-game help closed, two yami tickets, this weather for stage 0; the round started
-	protected static void StartRound(WeatherManager.WEATHER weather = WeatherManager.WEATHER.WEATHER_FINE, Action<EiSpawnManager> stage = null)
+	protected static void StartRound(WeatherManager.WEATHER weather = WeatherManager.WEATHER.WEATHER_FINE, Action<EiSpawnManager> beforeStart = null)
 	{
 		StartMainScene();
 		Click("HelpCloseButton");
 		DataManager.Instance.AddTicket(2);
-		float[] p = new float[4];
-		p[(int)weather] = 100;
-		GameManager.Instance.GetWeatherManager().weatherTableByStage[0] = new WeatherProbablity { fine = p[0], cloud = p[1], rain = p[2], thunder = p[3] };
-		if (stage != null) stage(GameManager.Instance.GetEiSpawnManager());
+		float[] odds = new float[(int)WeatherManager.WEATHER.WEATHER_MAX];
+		odds[(int)weather] = 100;
+		GameManager.Instance.GetWeatherManager().weatherTableByStage[0] = new WeatherProbablity { fine = odds[0], cloud = odds[1], rain = odds[2], thunder = odds[3] };
+		if (beforeStart != null) beforeStart(GameManager.Instance.GetEiSpawnManager());
 		StartRoundByClicks();
 		Host.Run(0.5f);
 	}

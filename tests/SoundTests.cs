@@ -49,7 +49,7 @@ public class SoundTests : GameTest
 	public void EnvironmentSoundFollowsTheWeather(WeatherManager.WEATHER weather, string sound, string otherSound)
 	{
 		StartMainScene();
-		float[] odds = new float[4];
+		float[] odds = new float[(int)WeatherManager.WEATHER.WEATHER_MAX];
 		odds[(int)weather] = 100;
 		GameManager.Instance.GetWeatherManager().weatherTableByStage[0] = new WeatherProbablity { fine = odds[0], cloud = odds[1], rain = odds[2], thunder = odds[3] };
 		StartRound();

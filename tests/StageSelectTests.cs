@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 11: the stage select (Panel/YamiTicketPanel, opened by ShopButton) and its ura mode.
+// The stage select (Panel/YamiTicketPanel, opened by ShopButton) and its ura mode.
 public class StageSelectTests : GameTest
 {
 	static string Text(string name)

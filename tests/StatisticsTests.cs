@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 2: StatisticsManager counts the plays and keeps them across a restart (and in its backup); the daily play.
+// StatisticsManager counts the plays and keeps them across a restart (and in its backup); the daily play.
 public class StatisticsTests : GameTest
 {
 	[Fact]

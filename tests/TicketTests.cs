@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 13: yami tickets: the daily bonus, the stage select's ticket list, the counts, the shop button, the count chooser.
+// Yami tickets: the daily bonus, the stage select's ticket list, the counts, the shop button, the count chooser.
 public class TicketTests : GameTest
 {
 	static UIPopupList TicketList()

@@ -4,9 +4,9 @@ using Xunit;
 public class TitleTests : GameTest
 {
 	// the game launched: the first scene, its first frame; the web clock asked at a closed local port (no clock)
-	static void Launch(string clock = "127.0.0.1:9")
+	static void Launch(string clockHost = "127.0.0.1:9")
 	{
-		WWW.redirectHost = clock;
+		WWW.redirectHost = clockHost;
 		Scenes.FirstScene();
 		Host.Step();
 	}

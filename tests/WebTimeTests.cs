@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Job 19: GameManager asks the title scene's wwwTime for the web time; only a good answer verifies the device clock.
+// GameManager asks the title scene's wwwTime for the web time; only a good answer verifies the device clock.
 public class WebTimeTests : GameTest
 {
 	[Fact]

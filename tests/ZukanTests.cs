@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using EI = EiObject.EI_INDEX;
